@@ -663,6 +663,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
         // 
         this.vScrollBar.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
                     | System.Windows.Forms.AnchorStyles.Right)));
+        this.vScrollBar.LargeChange = 1;
         this.vScrollBar.Location = new System.Drawing.Point(260, 0);
         this.vScrollBar.Name = "vScrollBar";
         this.vScrollBar.Size = new System.Drawing.Size(16, 209);

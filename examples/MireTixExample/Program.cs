@@ -1,0 +1,88 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using MireTix;
+using MireTix.PropertyGrid;
+
+namespace MireTixExample
+{
+    /// <summary>
+    /// The library's example: a window with a tab for each control, each filled with a few items.
+    /// </summary>
+    public class MainForm : Form
+    {
+        private TabControl tabs = new TabControl();
+        private Timer clock = new Timer();
+
+        public MainForm()
+        {
+            Text = "MireTix example";
+            Size = new Size(640, 480);
+            tabs.Dock = DockStyle.Fill;
+            Controls.Add(tabs);
+
+            AddVisualPropertyGrid();
+        }
+
+        private TabPage AddPage(string title, Control control)
+        {
+            TabPage page = new TabPage(title);
+            page.Name = title;
+            control.Dock = DockStyle.Fill;
+            page.Controls.Add(control);
+            tabs.TabPages.Add(page);
+            return page;
+        }
+
+        private void AddVisualPropertyGrid()
+        {
+            VisualPropertyGrid grid = new VisualPropertyGrid();
+            grid.Name = "visualPropertyGrid";
+            grid.CategoryBackColor = Color.SteelBlue;
+            grid.CategoryForeColor = Color.White;
+            grid.ItemBackColor = Color.White;
+            grid.ItemForeColor = Color.Black;
+
+            VisualPropertyGridItem shell = new VisualPropertyGridItem("Shell", "shell", "The firework shell", VisualPropertyGridItemType.Category, null);
+            shell.SubItems.Add(new VisualPropertyGridItem("Caliber", "caliber", "Caliber in millimetres", VisualPropertyGridItemType.Integer, 75));
+            shell.SubItems.Add(new VisualPropertyGridItem("Delay", "delay", "Fuse delay in seconds", VisualPropertyGridItemType.Float, 2.5f));
+            shell.SubItems.Add(new VisualPropertyGridItem("Name", "name", "Name of the shell", VisualPropertyGridItemType.String, "Peony"));
+            VisualPropertyGridItem effect = new VisualPropertyGridItem("Effect", "effect", "Effect of the burst", VisualPropertyGridItemType.Enumeration, 1);
+            effect.EnumItems.AddRange(new string[] { "Peony", "Chrysanthemum", "Willow", "Palm" });
+            shell.SubItems.Add(effect);
+            shell.SubItems.Add(new VisualPropertyGridItem("Color", "color", "Colour of the stars", VisualPropertyGridItemType.Color, 0xff8000));
+            VisualPropertyGridItem stars = new VisualPropertyGridItem("Stars", "stars", "The stars of the shell", VisualPropertyGridItemType.Category, null);
+            stars.SubItems.Add(new VisualPropertyGridItem("Count", "count", "Number of stars", VisualPropertyGridItemType.Integer, 120));
+            stars.SubItems.Add(new VisualPropertyGridItem("Tail", "tail", "Colour of the tail", VisualPropertyGridItemType.Color, 0x2060ff));
+            shell.SubItems.Add(stars);
+            grid.Categories.Add(shell);
+            for (int i = 1; i <= 5; i++)
+            {
+                VisualPropertyGridItem cue = new VisualPropertyGridItem("Cue " + i, "cue" + i, "A firing cue", VisualPropertyGridItemType.Category, null);
+                cue.SubItems.Add(new VisualPropertyGridItem("Time", "time" + i, "Time in seconds", VisualPropertyGridItemType.Float, 10f * i));
+                cue.SubItems.Add(new VisualPropertyGridItem("Position", "pos" + i, "Firing position", VisualPropertyGridItemType.Integer, i));
+                cue.SubItems.Add(new VisualPropertyGridItem("Comment", "comment" + i, "Free text", VisualPropertyGridItemType.String, "cue " + i));
+                grid.Categories.Add(cue);
+            }
+
+            PlayerTimeline timeline = new PlayerTimeline();
+            timeline.Name = "playerTimeline";
+            timeline.maxTime = 120000;
+            timeline.Dock = DockStyle.Bottom;
+            clock.Interval = 100;
+            clock.Tick += delegate { timeline.currentTime = (timeline.currentTime + 1000) % timeline.maxTime; };
+            clock.Start();
+            timeline.EnableTimeline();
+
+            TabPage page = AddPage("VisualPropertyGrid", grid);
+            page.Controls.Add(timeline);
+        }
+
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Application.Run(new MainForm());
+        }
+    }
+}
