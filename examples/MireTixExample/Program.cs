@@ -1,7 +1,10 @@
 using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Drawing;
 using System.Windows.Forms;
 using MireTix;
+using MireTix.Grid;
 using MireTix.PropertyGrid;
 
 namespace MireTixExample
@@ -14,7 +17,7 @@ namespace MireTixExample
         private TabControl tabs = new TabControl();
         private Timer clock = new Timer();
 
-        public MainForm()
+        public MainForm(string accessFile)
         {
             Text = "MireTix example";
             Size = new Size(640, 480);
@@ -22,6 +25,7 @@ namespace MireTixExample
             Controls.Add(tabs);
 
             AddVisualPropertyGrid();
+            AddDataGrid(accessFile);
         }
 
         private TabPage AddPage(string title, Control control)
@@ -78,11 +82,72 @@ namespace MireTixExample
             page.Controls.Add(timeline);
         }
 
+        // an in-memory table, or the first table of the Access file named on the command line
+        private void AddDataGrid(string accessFile)
+        {
+            ZENTARELDataGrid grid = new ZENTARELDataGrid();
+            grid.Name = "dataGrid";
+            EventHandler fill = delegate
+            {
+                grid.RowHeader.Style = ZENTARELDataHeaderStyle.Gradient;
+                if (accessFile != null)
+                {
+                    grid.Table = new ZENTARELDataTable(accessFile, "");
+                    return;
+                }
+                ZENTARELDataTable table = new ZENTARELDataTable();
+                table.AddColumn("Shell", ZENTARELDataType.String);
+                table.AddColumn("Caliber", ZENTARELDataType.Integer);
+                table.AddColumn("Effect", ZENTARELDataType.String);
+                table.AddColumn("Time", ZENTARELDataType.Float);
+                table.AddColumn("Position", ZENTARELDataType.Integer);
+                table.AddColumn("Comment", ZENTARELDataType.String);
+                table.GetColumn(0).Header.Style = ZENTARELDataHeaderStyle.Gradient;
+                table.GetColumn(0).Header.GradientColorStart = Color.LightYellow;
+                table.GetColumn(0).Header.GradientColorEnd = Color.Orange;
+                string[] effects = { "Peony", "Willow", "Palm", "Crossette" };
+                for (int i = 0; i < 40; i++)
+                {
+                    ZENTARELDataRow row = table.AddRow();
+                    row.Cells[0].Value = "Shell " + (i + 1);
+                    row.Cells[1].Value = 50 + 25 * (i % 4);
+                    row.Cells[2].Value = effects[i % 4];
+                    row.Cells[3].Value = 1.5f * i;
+                    row.Cells[4].Value = i % 8;
+                    row.Cells[5].Value = "";
+                }
+                grid.Table = table;
+            };
+            // on Mono the grid loads while it is built (its SizeChanged creates its handle)
+            if (grid.RowHeader != null)
+                fill(grid, EventArgs.Empty);
+            else
+                grid.Load += fill;
+
+            // Mono does not focus a clicked UserControl, as Windows does: its keys go to the grid
+            grid.MouseDown += delegate { grid.Focus(); };
+
+            // runs the grid's designer verb, as the forms designer does
+            Button designer = new Button();
+            designer.Text = "DataTable Designer";
+            designer.Dock = DockStyle.Bottom;
+            designer.Click += delegate
+            {
+                IDesigner d = TypeDescriptor.CreateDesigner(grid, typeof(IDesigner));
+                d.Initialize(grid);
+                d.Verbs[0].Invoke();
+                grid.Invalidate();
+            };
+
+            TabPage page = AddPage("ZENTARELDataGrid", grid);
+            page.Controls.Add(designer);
+        }
+
         [STAThread]
         public static void Main(string[] args)
         {
             Application.EnableVisualStyles();
-            Application.Run(new MainForm());
+            Application.Run(new MainForm(args.Length > 0 ? args[0] : null));
         }
     }
 }

@@ -76,7 +76,7 @@ namespace MireTix.Grid
             this.Controls.Add(this.dummy_button);
             this.Controls.Add(this.vScrollBar);
             this.Controls.Add(this.hScrollBar);
-            this.DoubleBuffered = true;
+            this.DoubleBuffered = false;
             this.Name = "ZENTARELDataGrid";
             this.Size = new System.Drawing.Size(228, 212);
             this.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.ZENTARELDataGrid_PreviewKeyDown);

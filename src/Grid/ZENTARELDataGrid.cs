@@ -7,6 +7,7 @@ using System.Windows.Forms;
 
 namespace MireTix.Grid
 {
+    [Designer(typeof(ZENTARELDataGridDesigner))]
     public partial class ZENTARELDataGrid : UserControl
     {
         ZENTARELDataTable table;
@@ -214,6 +215,7 @@ namespace MireTix.Grid
                 lastRowClipped = 0;
 
             bufferGraphics.Graphics.SetClip(new RectangleF(0, 0, ClientSize.Width - vScrollBar.Width, ClientSize.Height - hScrollBar.Height));
+            bufferGraphics.Graphics.Clear(BackColor);
 
             DrawFlatCell(bufferGraphics.Graphics, 0, 0, 20, Font.Height + 4, Color.White, Color.DarkGray);
 
@@ -674,6 +676,11 @@ namespace MireTix.Grid
         {
             this.component = _component;
             base.Initialize(_component);
+        }
+
+        public override DesignerActionListCollection ActionLists
+        {
+            get { return new DesignerActionListCollection(new DesignerActionList[] { new ZENTARELDataGridActionList(component) }); }
         }
 
         // Event handler for the default action. Invoked when the
