@@ -26,6 +26,7 @@ namespace MireTixExample
 
             AddVisualPropertyGrid();
             AddDataGrid(accessFile);
+            AddPropertyGrid();
         }
 
         private TabPage AddPage(string title, Control control)
@@ -141,6 +142,57 @@ namespace MireTixExample
 
             TabPage page = AddPage("ZENTARELDataGrid", grid);
             page.Controls.Add(designer);
+        }
+
+        private static Bitmap Swatch(Color color, int size)
+        {
+            Bitmap bitmap = new Bitmap(size, size);
+            using (Graphics g = Graphics.FromImage(bitmap))
+                g.Clear(color);
+            return bitmap;
+        }
+
+        private void AddPropertyGrid()
+        {
+            ZENTARELPropertyGrid grid = new ZENTARELPropertyGrid();
+            grid.Name = "propertyGrid";
+            Label status = new Label();
+            status.Dock = DockStyle.Bottom;
+            grid.OnValueChanged += e => status.Text = "Changed: " + e.Item.Caption + (e.Parent != null ? " of " + e.Parent.Caption : "");
+            grid.OnInPlaceButtonDown += e => status.Text = "Button: " + e.Item.Caption;
+
+            ZENTARELPropertyGridItemCategory shell = grid.AddCategory("Shell", "", "The firework shell");
+            ((ZENTARELPropertyGridItemInteger)shell.AddItem("Caliber", "", "Caliber in millimetres", ZENTARELPropertyGridItemType.Integer)).Value = 75;
+            ((ZENTARELPropertyGridItemFloat)shell.AddItem("Delay", "", "Fuse delay in seconds", ZENTARELPropertyGridItemType.Float)).Value = 2.5f;
+            ((ZENTARELPropertyGridItemString)shell.AddItem("Name", "", "Name of the shell", ZENTARELPropertyGridItemType.String)).Value = "Peony";
+            ((ZENTARELPropertyGridItemBoolean)shell.AddItem("Crackling", "", "Whether the stars crackle", ZENTARELPropertyGridItemType.Boolean)).Value = true;
+            ((ZENTARELPropertyGridItemColor)shell.AddItem("Color", "", "Colour of the stars", ZENTARELPropertyGridItemType.Color)).Value = Color.Orange;
+            ZENTARELPropertyGridItemEnum effect = (ZENTARELPropertyGridItemEnum)shell.AddItem("Effect", "", "Effect of the burst", ZENTARELPropertyGridItemType.Enum);
+            effect.Add("Peony", "peony");
+            effect.Add("Willow", "willow");
+            effect.Add("Palm", "palm");
+            effect.SelectedIndex = 0;
+            ZENTARELPropertyGridItemString file = (ZENTARELPropertyGridItemString)shell.AddItem("Music", "", "Music file (press the button)", ZENTARELPropertyGridItemType.String, true);
+            file.Value = "show.mp3";
+            ZENTARELPropertyGridItem tail = shell.AddItem("Tail", "", "Tail of the stars, with sub-items", ZENTARELPropertyGridItemType.Integer);
+            ((ZENTARELPropertyGridItemInteger)tail.AddItem("Length", "", "Length of the tail", ZENTARELPropertyGridItemType.Integer)).Value = 3;
+            ((ZENTARELPropertyGridItemColor)tail.AddItem("Tail color", "", "Colour of the tail", ZENTARELPropertyGridItemType.Color)).Value = Color.Gold;
+
+            ZENTARELPropertyGridItemCategory look = grid.AddCategory("Look", "", "How the show is drawn");
+            look.AddItem("Font", "", "Font of the titles", ZENTARELPropertyGridItemType.Font);
+            look.AddItem("Picture", "", "Picture of the shell", ZENTARELPropertyGridItemType.Picture);
+            ZENTARELPropertyGridItemBitmapArray icons = (ZENTARELPropertyGridItemBitmapArray)look.AddItem("Icon", "", "Icon of the shell", ZENTARELPropertyGridItemType.BitmapArray);
+            icons.AddBitmap(Swatch(Color.Red, 32), "Red shell", "red");
+            icons.AddBitmap(Swatch(Color.Green, 32), "Green shell", "green");
+            icons.AddBitmap(Swatch(Color.Blue, 32), "Blue shell", "blue");
+            icons.SelectedBitmapIndex = 0;
+            ZENTARELPropertyGridItem stars = look.AddItem("Stars", "", "A nested category", ZENTARELPropertyGridItemType.Category);
+            ((ZENTARELPropertyGridItemInteger)stars.AddItem("Count", "", "Number of stars", ZENTARELPropertyGridItemType.Integer)).Value = 120;
+            ((ZENTARELPropertyGridItemFloat)stars.AddItem("Size", "", "Size of a star", ZENTARELPropertyGridItemType.Float)).Value = 1.5f;
+            grid.RefreshCategories();
+
+            TabPage page = AddPage("ZENTARELPropertyGrid", grid);
+            page.Controls.Add(status);
         }
 
         [STAThread]
