@@ -27,6 +27,18 @@ namespace MireTixExample
             AddVisualPropertyGrid();
             AddDataGrid(accessFile);
             AddPropertyGrid();
+            AddTreeView();
+            AddXPGContainer();
+        }
+
+        // the controls start empty in their Load: on Mono it runs while they are built (their SizeChanged
+        // creates their handle), elsewhere when they are first shown
+        private static void WhenLoaded(UserControl control, EventHandler setUp)
+        {
+            if (control.Created)
+                setUp(control, EventArgs.Empty);
+            else
+                control.Load += setUp;
         }
 
         private TabPage AddPage(string title, Control control)
@@ -119,11 +131,7 @@ namespace MireTixExample
                 }
                 grid.Table = table;
             };
-            // on Mono the grid loads while it is built (its SizeChanged creates its handle)
-            if (grid.RowHeader != null)
-                fill(grid, EventArgs.Empty);
-            else
-                grid.Load += fill;
+            WhenLoaded(grid, fill);
 
             // Mono does not focus a clicked UserControl, as Windows does: its keys go to the grid
             grid.MouseDown += delegate { grid.Focus(); };
@@ -193,6 +201,54 @@ namespace MireTixExample
 
             TabPage page = AddPage("ZENTARELPropertyGrid", grid);
             page.Controls.Add(status);
+        }
+
+        private static ZENTARELTreeNode Node(string text, params ZENTARELTreeNode[] childs)
+        {
+            ZENTARELTreeNode node = new ZENTARELTreeNode();
+            node.Key = text;
+            node.Text = text;
+            foreach (ZENTARELTreeNode child in childs)
+                node.Childs.Add(child);
+            return node;
+        }
+
+        private void AddTreeView()
+        {
+            ZENTARELTreeView tree = new ZENTARELTreeView();
+            tree.Name = "treeView";
+            WhenLoaded(tree, delegate
+            {
+                ZENTARELTreeNode root = Node("Show",
+                    Node("Opening", Node("Peony 75mm"), Node("Willow 100mm")),
+                    Node("Finale", Node("Palm 125mm"), Node("Crossette 75mm", Node("Star"))),
+                    Node("Music"));
+                root.IsExpanded = true;
+                tree.Root = root;
+            });
+            AddPage("ZENTARELTreeView", tree);
+        }
+
+        private void AddXPGContainer()
+        {
+            XPGContainer container = new XPGContainer();
+            container.Name = "xpgContainer";
+            XtremePropertyGrid.PropertyGridItem shell = container.propertyGrid.AddCategory("Shell");
+            shell.AddChildItem(XtremePropertyGrid.PropertyItemType.PropertyItemString, "Name", "Peony");
+            shell.AddChildItem(XtremePropertyGrid.PropertyItemType.PropertyItemNumber, "Caliber", 75);
+            XtremePropertyGrid.PropertyGridItem stars = shell.AddChildItem(XtremePropertyGrid.PropertyItemType.PropertyItemCategory, "Stars", null);
+            stars.AddChildItem(XtremePropertyGrid.PropertyItemType.PropertyItemNumber, "Count", 120);
+            XtremePropertyGrid.PropertyGridItem cue = container.propertyGrid.AddCategory("Cue");
+            cue.AddChildItem(XtremePropertyGrid.PropertyItemType.PropertyItemNumber, "Time", 12.5);
+            cue.AddChildItem(XtremePropertyGrid.PropertyItemType.PropertyItemBool, "Armed", true);
+
+            CheckBox readOnly = new CheckBox();
+            readOnly.Text = "Read-only";
+            readOnly.Dock = DockStyle.Bottom;
+            readOnly.CheckedChanged += delegate { container.SetReadOnlyToAllItems(readOnly.Checked); };
+
+            TabPage page = AddPage("XPGContainer", container);
+            page.Controls.Add(readOnly);
         }
 
         [STAThread]

@@ -49,6 +49,14 @@ namespace MireTix
 		}
 
         /// <summary>
+        /// Adds a node
+        /// </summary>
+        public void Add(ZENTARELTreeNode node)
+        {
+            nodes.Add(node);
+        }
+
+        /// <summary>
         /// Propriété Count
         /// </summary>
         public int Count

@@ -12,7 +12,7 @@ namespace MireTix
         private ZENTARELTreeNode root;
         private ZENTARELTreeNode nodeSelected;
         private ZENTARELTreeNode nodeMouseOver;
-        private List<ZENTARELTreeSelectionArea> selectionAreas;
+        private List<ZENTARELTreeSelectionArea> selectionAreas = new List<ZENTARELTreeSelectionArea>();
 
         private Bitmap backBuffer;
         private bool mouseClicked;
@@ -304,6 +304,7 @@ namespace MireTix
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ZENTARELTreeView));
             this.hScrollBar = new System.Windows.Forms.HScrollBar();
             this.vScrollBar = new System.Windows.Forms.VScrollBar();
             this.imageList1 = new System.Windows.Forms.ImageList(this.components);
@@ -333,6 +334,7 @@ namespace MireTix
             // 
             this.imageList1.ColorDepth = System.Windows.Forms.ColorDepth.Depth8Bit;
             this.imageList1.ImageSize = new System.Drawing.Size(16, 16);
+            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
             // 
             // ZENTARELTreeView
