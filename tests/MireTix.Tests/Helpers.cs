@@ -65,8 +65,8 @@ namespace MireTix.Tests
             Call(c, "OnKeyDown", new KeyEventArgs(key));
         }
 
-        /// <summary>Closes the next modal dialog (a message box) with the result given, once it shows.</summary>
-        public static void CloseNextDialog(DialogResult result)
+        /// <summary>Clicks the button of that text in the next modal dialog (a message box, a folder dialog), once it shows.</summary>
+        public static void ClickInNextDialog(string buttonText, Action<Form> first = null)
         {
             Timer t = new Timer();
             t.Interval = 200;
@@ -76,11 +76,24 @@ namespace MireTix.Tests
                     if (f.Modal)
                     {
                         t.Stop();
-                        f.DialogResult = result;
+                        if (first != null)
+                            first(f);
+                        Find<Button>(f, b => b.Text == buttonText).PerformClick();
                         return;
                     }
             };
             t.Start();
+        }
+
+        public static T Find<T>(Control parent, Func<T, bool> match) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                T found = c is T && match((T)c) ? (T)c : Find(c, match);
+                if (found != null)
+                    return found;
+            }
+            return null;
         }
     }
 }

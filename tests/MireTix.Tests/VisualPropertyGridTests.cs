@@ -97,7 +97,7 @@ namespace MireTix.Tests
 
                 ClickValue(caliber);
                 Panel.Controls["customControl"].Text = "ninety";
-                CloseNextDialog(DialogResult.OK);
+                ClickInNextDialog("OK");
                 Key(Panel.Controls["customControl"], Keys.Return);
                 Assert.Equal(90, caliber.Value);
                 Assert.Single(changes);
