@@ -24,6 +24,13 @@ namespace MireTixExample
             tabs.Dock = DockStyle.Fill;
             Controls.Add(tabs);
 
+            Button patternEditor = new Button();
+            patternEditor.Name = "patternEditor";
+            patternEditor.Text = "Pattern Editor";
+            patternEditor.Dock = DockStyle.Top;
+            patternEditor.Click += delegate { OpenPatternEditor(); };
+            Controls.Add(patternEditor);
+
             AddVisualPropertyGrid();
             AddDataGrid(accessFile);
             AddPropertyGrid();
@@ -249,6 +256,29 @@ namespace MireTixExample
 
             TabPage page = AddPage("XPGContainer", container);
             page.Controls.Add(readOnly);
+        }
+
+        // the tool window: a library of one pattern (a small ring of stars) and a few particle types
+        private void OpenPatternEditor()
+        {
+            ZENTARELSupport.PatternLibrary library = new ZENTARELSupport.PatternLibrary();
+            library.AddPattern("Ring");
+            ZENTARELSupport.Pattern ring = library.GetPattern("Ring");
+            ring.BuiltCaliber = 100;
+            for (int i = 0; i < 8; i++)
+            {
+                double a = i * Math.PI / 4;
+                ZENTARELSupport.PatternDot dot = ring.GetDot(ring.AddDot(0.5f + 0.3f * (float)Math.Cos(a), 0.5f + 0.3f * (float)Math.Sin(a), 0.05f, "Peony"));
+                dot.colors[0] = i % 2 == 0 ? 0xff4000 : 0xffd000;
+            }
+
+            PatternEditor editor = new PatternEditor();
+            editor.SetParticles(new System.Collections.ArrayList { "Peony", "Willow", "Strobe" });
+            editor.SetPatternLibrary(library);
+            editor.SetPatternToEdit("Ring");
+            editor.Run(false);
+            // on Mono the window is scaled to its font after its Resize laid the picture out: lay it out again
+            editor.Width += 1;
         }
 
         [STAThread]
