@@ -64,7 +64,7 @@ namespace ADODB
 
 		public Field this[object Index]
 		{
-			get { return Index is string ? list.Find(f => f.Name == (string)Index) : list[Convert.ToInt32(Index)]; }
+			get { return list[Convert.ToInt32(Index)]; }
 		}
 	}
 
@@ -200,19 +200,14 @@ namespace ADODB
 
 		public object get_Collect(object Index)
 		{
-			return Current.Values[IndexOf(Index)];
+			return Current.Values[Convert.ToInt32(Index)];
 		}
 
 		public void set_Collect(object Index, object value)
 		{
 			Record record = Current;
-			record.Values[IndexOf(Index)] = value;
+			record.Values[Convert.ToInt32(Index)] = value;
 			record.IsDirty = !record.IsNew;
-		}
-
-		int IndexOf(object Index)
-		{
-			return Index is string ? fields.list.FindIndex(f => f.Name == (string)Index) : Convert.ToInt32(Index);
 		}
 
 		public void MoveFirst()
