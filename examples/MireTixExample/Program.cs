@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using MireTix;
 using MireTix.Grid;
@@ -142,6 +143,10 @@ namespace MireTixExample
 
             // Mono does not focus a clicked UserControl, as Windows does: its keys go to the grid
             grid.MouseDown += delegate { grid.Focus(); };
+            // nor should its scroll bars take the focus, as on Windows, or the grid would hand it on to them
+            foreach (Control bar in grid.Controls)
+                if (bar is ScrollBar)
+                    typeof(Control).GetMethod("SetStyle", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar, new object[] { ControlStyles.Selectable, false });
 
             // runs the grid's designer verb, as the forms designer does
             Button designer = new Button();

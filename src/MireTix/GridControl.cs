@@ -104,7 +104,7 @@ namespace MireTix.Grid
 
         public ZENTARELDataRow AddRow()
         {
-            ZENTARELDataRow row = new ZENTARELDataRow(columns.ToArray(), rows.Count);
+            ZENTARELDataRow row = new ZENTARELDataRow(columns.ToArray(), IsTableConnected ? accessRecordset.RecordCount : rows.Count);
             rows.Add(row);
 
             if (IsTableConnected)
@@ -125,7 +125,7 @@ namespace MireTix.Grid
                 ZENTARELDataRow row;
                 for (int i = 0; i < n; i++)
                 {
-                    row = new ZENTARELDataRow(columns.ToArray(), rows.Count);
+                    row = new ZENTARELDataRow(columns.ToArray(), accessRecordset.RecordCount);
                     rows.Add(row);
                     accessRecordset.AddNew(System.Type.Missing, System.Type.Missing);
                     for (int j = 0; j < accessRecordset.Fields.Count; j++)
@@ -240,12 +240,13 @@ namespace MireTix.Grid
 
         public void DeleteRow(int index)
         {
+            int record = rows[index].Index;
             rows.RemoveAt(index);
 
             if (IsTableConnected)
             {
                 accessRecordset.MoveFirst();
-                accessRecordset.Move(index);
+                accessRecordset.Move(record);
                 accessRecordset.Delete(ADODB.AffectEnum.adAffectCurrent);
 
                 accessRecordset.Update();
@@ -260,6 +261,7 @@ namespace MireTix.Grid
             //actual ZENTARELDataTable row list.
             if (sortIndexes)
                 Array.Sort(indexes);
+            int[] records = Array.ConvertAll(indexes, i => rows[i].Index);
 
             for (int i = indexes.Length - 1; i >= 0; i--)
                 rows.RemoveAt(indexes[i]);
@@ -270,9 +272,9 @@ namespace MireTix.Grid
                 accessRecordset.MoveFirst();
                 for (int i = 0; i < indexes.Length; i++)
                 {
-                    accessRecordset.Move(indexes[i] - prev);
+                    accessRecordset.Move(records[i] - prev);
                     accessRecordset.Delete(ADODB.AffectEnum.adAffectCurrent);
-                    prev = indexes[i];
+                    prev = records[i];
                 }
 
                 accessRecordset.Update();

@@ -91,6 +91,12 @@ namespace ADODB
 			get { return fields; }
 		}
 
+		/// <summary>The records, deleted ones too, as they keep their places.</summary>
+		public int RecordCount
+		{
+			get { return records.Count; }
+		}
+
 		/// <summary>Opens "SELECT * FROM [table]" on the connection.</summary>
 		public void Open(object Source, object ActiveConnection, CursorTypeEnum CursorType, LockTypeEnum LockType, int Options)
 		{

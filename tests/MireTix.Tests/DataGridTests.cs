@@ -178,16 +178,20 @@ namespace MireTix.Tests
             added.Cells[2].Value = "60";
             table.UpdateRow(added);
 
-            table.DeleteRows(new[] { 3, 1 }, true);   // b and d: the deleted b keeps its place for the move to d
-            Assert.Equal(6, table.RowCount);
+            // in the open table a deleted record keeps its place: later rows are found by their records
+            table.DeleteRow(1);                       // b
+            table.DeleteRows(new[] { 2, 1 }, true);   // c and d
+            table.DeleteRow(1);                       // e
+            Assert.Equal(4, table.RowCount);
+            ZENTARELDataRow last = table.AddRow();
+            last.Cells[1].Value = "G";
+            table.UpdateCell(last.Cells[1]);
 
-            table = new ZENTARELDataTable(file, "Shells");
-            table.DeleteRow(1);                       // c
             table = new ZENTARELDataTable(file, "Shells");
             string names = "";
             for (int i = 0; i < table.RowCount; i++)
                 names += table.GetRow(i).Cells[1].Value + "" + table.GetRow(i).Cells[2].Value + " ";
-            Assert.Equal("A1 e5 F60 new0 new0 ", names);
+            Assert.Equal("A1 F60 new0 new0 G0 ", names);
 
             Assert.ThrowsAny<Exception>(() => new ZENTARELDataTable(file + ".missing", ""));
         }
