@@ -144,7 +144,7 @@ namespace MireTix
 				g.FillRectangle(new SolidBrush(Color.White), 10, 10, panel1.Width - 20, panel1.Height - 20);
 				g.FillRectangle(new SolidBrush(Color.DarkGray), 11, 11, panel1.Width - 21, panel1.Height - 21);
 
-				int pos = (currentTime * (panel1.Width - 20)) / maxTime;
+				int pos = (int)((long)currentTime * (panel1.Width - 20) / maxTime);
 
 				g.DrawImage(imageList1.Images[0], 2 + pos, 2);
 

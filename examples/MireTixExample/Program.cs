@@ -192,6 +192,7 @@ namespace MireTixExample
             effect.Add("Willow", "willow");
             effect.Add("Palm", "palm");
             effect.SelectedIndex = 0;
+            ((ZENTARELPropertyGridItemInteger)effect.AddItem("Spread", "", "Spread of the burst in degrees", ZENTARELPropertyGridItemType.Integer)).Value = 120;
             ZENTARELPropertyGridItemString file = (ZENTARELPropertyGridItemString)shell.AddItem("Music", "", "Music file (press the button)", ZENTARELPropertyGridItemType.String, true);
             file.Value = "show.mp3";
             ZENTARELPropertyGridItem tail = shell.AddItem("Tail", "", "Tail of the stars, with sub-items", ZENTARELPropertyGridItemType.Integer);

@@ -364,7 +364,7 @@ namespace MireTix
 		{
 			if (CategoryConverter != null)
 			{
-				ZENTARELPropertyGridItemCategory cat = (ZENTARELPropertyGridItemCategory)CategoryConverter.CategoryToConvert;
+				ZENTARELPropertyGridItem cat = CategoryConverter.CategoryToConvert;
 				int num = cat.Count;
 
 				ZENTARELPropertyDescriptor [] properties = new ZENTARELPropertyDescriptor[num];

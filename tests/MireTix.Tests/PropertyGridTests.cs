@@ -38,6 +38,7 @@ namespace MireTix.Tests
             effect.Add("Peony", "p");
             effect.Add("Willow", "w");
             effect.SelectedIndex = 0;
+            effect.AddItem("Spread", "", "", ZENTARELPropertyGridItemType.Integer);
             ZENTARELPropertyGridItem tail = shell.AddItem("Tail", "", "", ZENTARELPropertyGridItemType.Integer);
             tail.AddItem("Length", "", "", ZENTARELPropertyGridItemType.Integer);
             ZENTARELPropertyGridItemCategory look = grid.AddCategory("Look", "", "");
@@ -109,6 +110,11 @@ namespace MireTix.Tests
                 Assert.Equal(4, ((ZENTARELPropertyGridItemInteger)grid.SearchItemByCaption("Length")).Value);
                 Assert.Equal("Length", changes[1].Item.Caption);
                 Assert.Equal("Tail", changes[1].Parent.Caption);
+
+                Find("Effect").Expanded = true;
+                Call(Find("Spread"), "SetValue", 90, null);
+                Assert.Equal("Spread", changes[2].Item.Caption);
+                Assert.Same(effect, changes[2].Parent);
             }
         }
 

@@ -57,6 +57,13 @@ namespace MireTix.Tests
                 Mouse(tree, "MouseMove", 60, 40);
                 Assert.Same(grandchild, Get<ZENTARELTreeNode>(tree, "nodeMouseOver"));
                 Assert.Equal(Color.DarkGray.ToArgb(), buffer.GetPixel(53, 37).ToArgb());
+
+                // a node two levels down, expanded: the nodes after it are drawn below its children
+                grandchild.Childs.Add(Node("Spark"));
+                grandchild.IsExpanded = true;
+                Call(tree, "drawTreeView");
+                Assert.Equal(72, areas.Find(a => a.Node == music).Y);
+
                 Mouse(tree, "MouseDown", 5, 2);
                 Assert.False(root.IsExpanded);
             }

@@ -44,7 +44,7 @@ namespace MireTix.Tests
                 shell.SubItems.Add(new VisualPropertyGridItem("Name" + i, "name" + i, "", VisualPropertyGridItemType.String, "n" + i));
             grid.Categories.Add(shell);
             grid.OnValueChanged += e => changes.Add(e);
-            return Show(grid, 300, 300);
+            return Show(grid, 300, 310);    // its rows panel is no whole number of rows high
         }
 
         [Fact]
@@ -71,6 +71,8 @@ namespace MireTix.Tests
                 Assert.Equal(scroll.Maximum, scroll.Maximum - scroll.LargeChange + 1);
                 scroll.Value = scroll.Maximum;
                 Assert.True(AreaOf(caliber) == null || AreaOf(caliber).VisibleArea.Top < top);
+                // scrolled to the end, the last row is shown whole at the bottom of the panel
+                Assert.InRange(AreaOf(shell.SubItems[shell.SubItems.Count - 1]).VisibleArea.Bottom, Panel.Height - grid.Font.Height - 5, Panel.Height);
                 Assert.Equal(scroll.Maximum, scroll.Value);
 
                 int separator = (int)(grid.Size.Width * 0.5f + 2f);
@@ -120,18 +122,20 @@ namespace MireTix.Tests
             PlayerTimeline timeline = new PlayerTimeline();
             using (Form form = Show(timeline, 400, 24))
             {
-                timeline.maxTime = 100000;
-                timeline.currentTime = 3623000;
+                timeline.maxTime = 7200000;
+                timeline.currentTime = 7100000;
                 timeline.EnableTimeline();
                 Pump(400);
                 Label label = Get<Label>(timeline, "currentTime_ultraLabel");
-                Assert.Equal("01:00:23", label.Text);
-                Assert.NotNull(timeline.backBuffer);
+                Assert.Equal("01:58:20", label.Text);
+                // the 16 px marker sits at 71/72 of the bar
+                Panel bar = Get<Panel>(timeline, "panel1");
+                Assert.Equal(Color.Black.ToArgb(), timeline.backBuffer.GetPixel(10 + (bar.Width - 20) * 71 / 72, 12).ToArgb());
 
                 timeline.DisableTimeline();
                 timeline.currentTime = 0;
                 Pump(300);
-                Assert.Equal("01:00:23", label.Text);
+                Assert.Equal("01:58:20", label.Text);
             }
         }
 

@@ -118,7 +118,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
     private void ValidateScrollBar()
     {
         int totalHeight = GetTotalHeight();
-        int newMax = (totalHeight - this.Size.Height) / (Font.Height + 5);
+        int newMax = (totalHeight - splitContainer.Panel1.Height + Font.Height + 4) / (Font.Height + 5);
 
         if (newMax < 0)
             newMax = 0;

@@ -167,7 +167,7 @@ namespace MireTix
                     gr.DrawLine(myPen, 8 + x, 16 + cy, 8 + x, 24 + y);
                     gr.DrawLine(myPen, 8 + x, 24 + y, 22 + x, 24 + y);
                     y += drawTreeNode(gr, x + 26, y + 18, node.Childs[i]);
-                    ret += 18;
+                    ret = y - cy + 18;
                 }
             }
 
