@@ -166,10 +166,21 @@ namespace MireTix.Tests
             Assert.Equal(0.08f, dot.size, 3);
             Assert.Equal(6, dot.tailLength);
             Assert.Equal("Willow", dot.particleType);
+            Drag(W * 3 / 4, W / 2, W * 3 / 4, W / 2);
+            Assert.Equal(2, Field<ComboBox>("starType2_comboBox").Items.Count);    // each particle type once
+            Assert.Equal("Willow", dot.particleType);
 
             Drag(5, 5, 5, 5);
             Assert.Equal(-1, Field<int>("selectedDotPos"));
             Assert.Equal("", Field<UltraTextEditor>("starSize2_ultraTextEditor").Text);
+
+            // the eraser on the selected star leaves nothing selected
+            Drag(W * 3 / 4, W / 2, W * 3 / 4, W / 2);
+            Press("rubber");
+            Drag(W * 3 / 4, W / 2, W * 3 / 4, W / 2);
+            Assert.Equal(0, pattern.GetDotCount());
+            Assert.Equal(-1, Field<int>("selectedDotPos"));
+            Repaint();
         }
 
         static void ChooseFile(string file, string button)
@@ -202,8 +213,9 @@ namespace MireTix.Tests
 
             pattern.ClearDots();
             Press("plotImage");
-            int plotted = pattern.GetDotCount();                            // a grid of stars, where they do not overlap
-            Assert.True(plotted > 40);
+            int plotted = pattern.GetDotCount();
+            int row = W / ((int)(0.1f * W) + 2);                           // stars of 0.1, (sx+2) px apart or more: none refused
+            Assert.Equal(row * row, plotted);
             Assert.Equal(0xff0000, pattern.GetDot(0).colors[0]);
             Assert.Equal(0x00ff00, pattern.GetDot(plotted - 1).colors[0]);
 

@@ -1453,6 +1453,8 @@ namespace MireTix
 				index = CheckForDot(e.X, e.Y);
 				if (index != -1)
 					currentPattern.DeleteDot(index);
+				if (index == selectedDotPos)
+					selectedDotPos = -1;
 				needRepaint = true;
 			}
 			if (toolActive == 8)	// Pick Color from image
@@ -1546,6 +1548,8 @@ namespace MireTix
 					index = CheckForDot(e.X, e.Y);
 					if (index != -1)
 						currentPattern.DeleteDot(index);
+					if (index == selectedDotPos)
+						selectedDotPos = -1;
 					needRepaint = true;
 				}
 			}							
@@ -1670,8 +1674,8 @@ namespace MireTix
 				float tx = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
 				sx = (int)(tx*pictureBox.Width);
 				sy = (int)(tx*pictureBox.Height);
-				k = (pictureBox.Width / (sx+2))+1;
-				l = (pictureBox.Height / (sy+2))+1;
+				k = pictureBox.Width / (sx+2);
+				l = pictureBox.Height / (sy+2);
 				oldcol = colors[0];
 				for (i=0; i<l; i++)
 				{
@@ -2037,6 +2041,7 @@ namespace MireTix
 				dot = currentPattern.GetDot(selectedDotPos);
 
 				// populate starType with the available star types
+				starType2_comboBox.Items.Clear();
 				for (int i=0; i<starType_comboBox.Items.Count; i++)
 					starType2_comboBox.Items.Add(starType_comboBox.Items[i]);
 				starType2_comboBox.Text = dot.particleType;
