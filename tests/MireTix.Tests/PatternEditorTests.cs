@@ -174,11 +174,24 @@ namespace MireTix.Tests
             Assert.Equal(-1, Field<int>("selectedDotPos"));
             Assert.Equal("", Field<UltraTextEditor>("starSize2_ultraTextEditor").Text);
 
-            // the eraser on the selected star leaves nothing selected
-            Drag(W * 3 / 4, W / 2, W * 3 / 4, W / 2);
+            // whenever the eraser deletes a star, nothing is selected: here the first of two, the second selected
+            pattern.AddDot(0.25f, 0.5f, 0.05f, "Peony");
+            Drag(W / 4, W / 2, W / 4, W / 2);
+            Assert.Equal(1, Field<int>("selectedDotPos"));
             Press("rubber");
             Drag(W * 3 / 4, W / 2, W * 3 / 4, W / 2);
-            Assert.Equal(0, pattern.GetDotCount());
+            Assert.Equal(1, pattern.GetDotCount());
+            Assert.Equal(-1, Field<int>("selectedDotPos"));
+            Repaint();
+
+            // and the same, erased as the mouse moves
+            pattern.AddDot(0.75f, 0.5f, 0.05f, "Peony");
+            Press("selection");
+            Drag(W * 3 / 4, W / 2, W * 3 / 4, W / 2);
+            Assert.Equal(1, Field<int>("selectedDotPos"));
+            Press("rubber");
+            Drag(5, 5, W / 4, W / 2);
+            Assert.Equal(1, pattern.GetDotCount());
             Assert.Equal(-1, Field<int>("selectedDotPos"));
             Repaint();
         }

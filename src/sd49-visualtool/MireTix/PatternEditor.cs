@@ -1453,7 +1453,7 @@ namespace MireTix
 				index = CheckForDot(e.X, e.Y);
 				if (index != -1)
 					currentPattern.DeleteDot(index);
-				if (index == selectedDotPos)
+				if (index != -1)
 					selectedDotPos = -1;
 				needRepaint = true;
 			}
@@ -1548,7 +1548,7 @@ namespace MireTix
 					index = CheckForDot(e.X, e.Y);
 					if (index != -1)
 						currentPattern.DeleteDot(index);
-					if (index == selectedDotPos)
+					if (index != -1)
 						selectedDotPos = -1;
 					needRepaint = true;
 				}
