@@ -281,6 +281,22 @@ namespace MireTix.Tests
         }
 
         [Fact]
+        public void WithoutAPatternItRepaintsAndItsToolsChangeNothing()
+        {
+            editor.SetPatternToEdit("No such pattern");
+            Field<CheckBox>("displayGrid_checkBox").Checked = true;
+            Call(editor, "RefreshPattern");                 // with the circular frame, on by default, and the grid
+            Assert.Equal("", Field<Label>("patternNameV_ultraLabel").Text);
+
+            Set(editor, "backBitmap", new Bitmap(8, 8));
+            Press("plotImage");
+            Press("deleteAllStars");
+            Type("baseCaliber_ultraTextEditor", "50");
+            Call(Field<UltraTextEditor>("baseCaliber_ultraTextEditor"), "OnLeave", EventArgs.Empty);
+            Assert.Equal(1, pattern.GetDotCount());
+        }
+
+        [Fact]
         public void DisplayBoxesShowAndHideTheirDrawings()
         {
             Field<CheckBox>("displayCircularFrame_checkBox").Checked = false;

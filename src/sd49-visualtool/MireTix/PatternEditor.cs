@@ -1070,7 +1070,7 @@ namespace MireTix
 			ZENTARELSupport.PatternDot dot;
 			int x, y;
 
-			if (displayGrid_checkBox.Checked)
+			if (displayGrid_checkBox.Checked && currentPattern != null)
 			{
 				grlp = new Pen(Color.Magenta, 1.0f);
 				grlp.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
@@ -1082,7 +1082,7 @@ namespace MireTix
 				}
 			}
 
-			if (displayCircularFrame_checkBox.Checked)
+			if (displayCircularFrame_checkBox.Checked && currentPattern != null)
 			{
 				float bsz;
 				int sz, csz;
@@ -1253,6 +1253,8 @@ namespace MireTix
 
 			Graphics g2 = pictureBox.CreateGraphics();
 			g2.DrawImageUnscaled(buffer, 0, 0);
+			g2.Dispose();
+			gr.Dispose();
 
 			return buffer;
 		}
@@ -1666,7 +1668,7 @@ namespace MireTix
 		}
 		private void plotImage_ultraButton_Click(object sender, System.EventArgs e)
 		{
-			if (backBitmap != null)
+			if (backBitmap != null && currentPattern != null)
 			{
 				int k, l, psize;
 				int i, j, v, sx, sy, bx, by, oldcol;
@@ -1886,6 +1888,9 @@ namespace MireTix
 
 		private void deleteAllStars_ultraButton_Click(object sender, System.EventArgs e)
 		{
+			if (currentPattern == null)
+				return;
+
 			currentPattern.ClearDots();
 			needRepaint = true;
 			selectedDotPos = -1;
@@ -1909,13 +1914,16 @@ namespace MireTix
 
 		private void baseCaliber_ultraTextEditor_AfterExitEditMode(object sender, System.EventArgs e)
 		{
+			if (currentPattern == null)
+				return;
+
 			currentPattern.BuiltCaliber = ToInt32(baseCaliber_ultraTextEditor.Text, 1);
 			needRepaint = true;
 		}
 
 		private void baseCaliber_ultraTextEditor_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if (e.KeyCode == System.Windows.Forms.Keys.Return || e.KeyCode == System.Windows.Forms.Keys.Enter)
+			if ((e.KeyCode == System.Windows.Forms.Keys.Return || e.KeyCode == System.Windows.Forms.Keys.Enter) && currentPattern != null)
 			{
 				currentPattern.BuiltCaliber = ToInt32(baseCaliber_ultraTextEditor.Text, 1);
 				needRepaint = true;
@@ -2109,6 +2117,9 @@ namespace MireTix
 
 		private void saveAsScx_ultraButton_Click(object sender, System.EventArgs e)
 		{
+			if (currentPattern == null)
+				return;
+
 			ExportingForm dialog = new ExportingForm();
 			if (dialog.ShowDialog() == DialogResult.OK)
 			{
