@@ -147,10 +147,12 @@ namespace MireTix
 				int pos = (int)((long)currentTime * (panel1.Width - 20) / maxTime);
 
 				g.DrawImage(imageList1.Images[0], 2 + pos, 2);
+				g.Dispose();
 
 				g = panel1.CreateGraphics();
 
 				g.DrawImageUnscaled(backBuffer, 0, 0);
+				g.Dispose();
 			}
 
 			timer1.Enabled = true;

@@ -207,6 +207,8 @@ namespace MireTix
 
                 //put image over original
                 gr.DrawImage(bmp, 0, 0);
+                gr1.Dispose();
+                bmp.Dispose();
             }
         }
 
@@ -243,12 +245,14 @@ namespace MireTix
 
         private void ZENTARELPropertyGridBitmapDropDown_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            RedrawAll(this.CreateGraphics(), e.X, e.Y);
+            using (Graphics gr = this.CreateGraphics())
+                RedrawAll(gr, e.X, e.Y);
         }
 
         private void vScrollBar1_ValueChanged(object sender, System.EventArgs e)
         {
-            RedrawAll(this.CreateGraphics(), -1, -1);
+            using (Graphics gr = this.CreateGraphics())
+                RedrawAll(gr, -1, -1);
         }
 
         public void ValidateDropDown()

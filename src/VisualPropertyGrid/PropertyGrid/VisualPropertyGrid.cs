@@ -379,6 +379,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
                                 Graphics g = Graphics.FromImage(imageToDraw);
                                 g.Clear(Color.FromArgb((vColor >> 16) & 0xff, (vColor >> 8) & 0xff, vColor & 0xff));
                                 g.DrawRectangle(Pens.Black, 0, 0, Font.Height - 1, Font.Height - 1);
+                                g.Dispose();
                             }
                             break;
                         case VisualPropertyGridItemType.Enumeration:
@@ -453,7 +454,9 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
             VisualPropertyGridItem category = (VisualPropertyGridItem)categories[i];
             top += DrawCategory(category, gr, 0, top);
         }
-        splitContainer.Panel1.CreateGraphics().DrawImage(backbuffer, 0, 0);
+        gr.Dispose();
+        using (Graphics g = splitContainer.Panel1.CreateGraphics())
+            g.DrawImage(backbuffer, 0, 0);
     }
 
     private void categories_userControl_MouseDown(object sender, MouseEventArgs e)

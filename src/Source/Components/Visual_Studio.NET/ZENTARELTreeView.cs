@@ -200,8 +200,11 @@ namespace MireTix
                 gr.DrawString(nodeSelected.Text, Font, brush2, mouseClickX, mouseClickY);
             }
 
+            gr.Dispose();
+
             //Transfers the backBuffer to the visible control
-            CreateGraphics().DrawImage(backBuffer, 0, 0);
+            using (Graphics g = CreateGraphics())
+                g.DrawImage(backBuffer, 0, 0);
         }
 
         /// <summary>
