@@ -18,7 +18,7 @@ namespace MireTix.Tests
 
             string csv = ZENTARELUtilities.ExcelToCSV(workbook);
             Assert.Equal(folder + "\\shells.csv", csv);
-            Assert.Equal(new[] { "Shell,Caliber,Effect", "Peony,75,Red", "Willow,100,Gold", "Palm,125,Green" }, File.ReadAllLines(csv));
+            Assert.Equal(new[] { "Shell,Caliber,Effect", "Peony,75,Red", "Willow,100,\"Gold, silver\"", "Palm,125,\"Green \"\"glitter\"\"\"" }, File.ReadAllLines(csv));
             File.Delete(csv);
 
             File.WriteAllText(workbook, "not a workbook");

@@ -74,10 +74,10 @@ namespace MireTix
                     Object[] items = new Object[schema.Rows.Count];
 
                     String headerText;
-                    headerText = (String)schema.Rows[0]["ColumnName"];
+                    headerText = CSVField(schema.Rows[0]["ColumnName"]);
 
                     for (int j = 1; j < schema.Rows.Count; j++)
-                        headerText = headerText + "," + (String)schema.Rows[j]["ColumnName"];
+                        headerText = headerText + "," + CSVField(schema.Rows[j]["ColumnName"]);
 
                     sw.WriteLine(headerText);
 
@@ -86,9 +86,9 @@ namespace MireTix
                         int num;
                         num = dr.GetValues(items);
                         
-                        String lineText = items[0].ToString();
+                        String lineText = CSVField(items[0]);
                         for (int i = 1; i < num; i++)
-                            lineText = lineText + "," + items[i].ToString();
+                            lineText = lineText + "," + CSVField(items[i]);
                        
                         sw.WriteLine(lineText);
                     }
@@ -106,6 +106,17 @@ namespace MireTix
             }
 
             return file;
+        }
+
+        /// <summary>
+        /// A value as a csv field: quoted, its quotes doubled, when it holds a comma, a quote or a line break
+        /// </summary>
+        private static String CSVField(Object value)
+        {
+            String text = value.ToString();
+            if (text.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) != -1)
+                text = "\"" + text.Replace("\"", "\"\"") + "\"";
+            return text;
         }
     }
 }
