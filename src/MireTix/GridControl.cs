@@ -83,7 +83,7 @@ namespace MireTix.Grid
             colArr = columns.ToArray();
 
             //extract our actual data into an array.
-            object[,] dataArr = accessRecordset.GetRows(-1, Missing, Missing) as object[,];
+            object[,] dataArr = accessRecordset.EOF ? new object[columns.Count, 0] : accessRecordset.GetRows(-1, Missing, Missing) as object[,];
             int cols = columns.Count;
             int rws = dataArr.Length/columns.Count;
 

@@ -140,9 +140,18 @@ namespace ADODB
 			}
 		}
 
-		/// <summary>The records from the current one to the end, as [field, record]; the current record is then the end.</summary>
+		/// <summary>Whether the current record is past the last one, as in an empty recordset.</summary>
+		public bool EOF
+		{
+			get { return position >= records.Count; }
+		}
+
+		/// <summary>The records from the current one to the end, as [field, record]; the current record is then the end.
+		/// As in ADO, it fails at the end, so on an empty recordset.</summary>
 		public object GetRows(int Rows, object Start, object Fields)
 		{
+			if (EOF)
+				throw new InvalidOperationException("Either BOF or EOF is True, or the current record has been deleted.");
 			List<Record> rest = records.GetRange(position, records.Count - position).FindAll(r => !r.IsDeleted);
 			object[,] result = new object[fields.Count, rest.Count];
 			for (int j = 0; j < rest.Count; j++)

@@ -193,6 +193,16 @@ namespace MireTix.Tests
                 names += table.GetRow(i).Cells[1].Value + "" + table.GetRow(i).Cells[2].Value + " ";
             Assert.Equal("A1 F60 new0 new0 G0 ", names);
 
+            // a table with no records opens with no rows, and takes new ones
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + file))
+            {
+                c.Open();
+                new SqliteCommand("DELETE FROM Shells", c).ExecuteNonQuery();
+            }
+            table = new ZENTARELDataTable(file, "Shells");
+            Assert.Equal(0, table.RowCount);
+            Assert.Equal("new", table.AddRow().Cells[1].Value);
+
             Assert.ThrowsAny<Exception>(() => new ZENTARELDataTable(file + ".missing", ""));
         }
 
