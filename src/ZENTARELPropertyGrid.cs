@@ -137,55 +137,55 @@ namespace MireTix
 				int itemCount = currCategory.Count;
 				for (int m = 0; m < itemCount; m++)
 				{
-                    PropertyDescriptorCollection gg = TypeDescriptor.GetProperties(currCategory[m]);
-                    pd = new ZENTARELPropertyDescriptor(gg[0]);
+                    PropertyDescriptorCollection itemProperties = TypeDescriptor.GetProperties(currCategory[m]);
+                    pd = new ZENTARELPropertyDescriptor(itemProperties[0]);
                     
 					if (currCategory[m].ItemType == ZENTARELPropertyGridItemType.Category)
 					{
-						ZENTARELPropertyGridItemCategoryConverter store = new ZENTARELPropertyGridItemCategoryConverter();
-						store.CategoryToConvert = (ZENTARELPropertyGridItemCategory)currCategory[m];
-						pd.InternalConverter = store;
+						ZENTARELPropertyGridItemCategoryConverter converter = new ZENTARELPropertyGridItemCategoryConverter();
+						converter.CategoryToConvert = (ZENTARELPropertyGridItemCategory)currCategory[m];
+						pd.InternalConverter = converter;
 						pd.InternalIsReadOnly = true;
 					}
 					else if (currCategory[m].SubItems.Count > 0)
 					{
-						ZENTARELPropertyGridItemCategoryConverter store = new ZENTARELPropertyGridItemCategoryConverter();
-						store.CategoryToConvert = currCategory[m];
+						ZENTARELPropertyGridItemCategoryConverter converter = new ZENTARELPropertyGridItemCategoryConverter();
+						converter.CategoryToConvert = currCategory[m];
 						if (pd.InternalConverter != null)
 						{
-							ZENTARELPropertyGridItemEnumConverter store2 = (ZENTARELPropertyGridItemEnumConverter)pd.InternalConverter;
-							store2.CategoryConverter = store;
+							ZENTARELPropertyGridItemEnumConverter enumConverter = (ZENTARELPropertyGridItemEnumConverter)pd.InternalConverter;
+							enumConverter.CategoryConverter = converter;
 						}
 						else
 						{
-							pd.InternalConverter = store;
+							pd.InternalConverter = converter;
 						}
 					}
 
 					if (currCategory[m].ItemType == ZENTARELPropertyGridItemType.Enum)
 					{
-						ZENTARELPropertyGridItemEnumEditor cc = new ZENTARELPropertyGridItemEnumEditor();
-						cc.DropDownControl = ((ZENTARELPropertyGridItemEnum)currCategory[m]).DropDownControl;
-						((ZENTARELPropertyGridEnumDropDown)cc.DropDownControl).SelectedItem = 
+						ZENTARELPropertyGridItemEnumEditor enumEditor = new ZENTARELPropertyGridItemEnumEditor();
+						enumEditor.DropDownControl = ((ZENTARELPropertyGridItemEnum)currCategory[m]).DropDownControl;
+						((ZENTARELPropertyGridEnumDropDown)enumEditor.DropDownControl).SelectedItem = 
 							((ZENTARELPropertyGridItemEnum)currCategory[m]).SelectedIndex;
-						((ZENTARELPropertyGridEnumDropDown)cc.DropDownControl).ValidateDropDown();
-						pd.InternalEditor = cc;
+						((ZENTARELPropertyGridEnumDropDown)enumEditor.DropDownControl).ValidateDropDown();
+						pd.InternalEditor = enumEditor;
 					}
 
 					if (currCategory[m].ItemType == ZENTARELPropertyGridItemType.BitmapArray)
 					{
-						ZENTARELPropertyGridItemBitmapArrayEditor bb = new ZENTARELPropertyGridItemBitmapArrayEditor();
-						bb.DropDownControl = ((ZENTARELPropertyGridItemBitmapArray)currCategory[m]).DropDownControl;
-						((ZENTARELPropertyGridBitmapDropDown)bb.DropDownControl).BitmapArray = (ZENTARELPropertyGridItemBitmapArray)currCategory[m];
-						((ZENTARELPropertyGridBitmapDropDown)bb.DropDownControl).ValidateDropDown();
-                        pd.InternalEditor = bb;
+						ZENTARELPropertyGridItemBitmapArrayEditor bitmapEditor = new ZENTARELPropertyGridItemBitmapArrayEditor();
+						bitmapEditor.DropDownControl = ((ZENTARELPropertyGridItemBitmapArray)currCategory[m]).DropDownControl;
+						((ZENTARELPropertyGridBitmapDropDown)bitmapEditor.DropDownControl).BitmapArray = (ZENTARELPropertyGridItemBitmapArray)currCategory[m];
+						((ZENTARELPropertyGridBitmapDropDown)bitmapEditor.DropDownControl).ValidateDropDown();
+                        pd.InternalEditor = bitmapEditor;
 					}
 
 					if (currCategory[m].ShowInPlaceButton == true)
 					{
-						ZENTARELPropertyGridItemBrowserEditor aa = new ZENTARELPropertyGridItemBrowserEditor();
-						aa.Item = currCategory[m];
-						pd.InternalEditor = aa;
+						ZENTARELPropertyGridItemBrowserEditor browserEditor = new ZENTARELPropertyGridItemBrowserEditor();
+						browserEditor.Item = currCategory[m];
+						pd.InternalEditor = browserEditor;
 					}
 
 					pd.InternalCategory = currCategory.Caption;
@@ -371,7 +371,7 @@ namespace MireTix
             {
                 category = (ZENTARELPropertyGridItemCategory)categories.Categories[n];
                 if (String.Compare(category.Key, key, true) == 0)
-                    return (ZENTARELPropertyGridItemCategory)categories.Categories[n];
+                    return category;
             }
 
             // not found

@@ -91,7 +91,7 @@ namespace MireTix
                 Bitmap bmp;
                 Graphics gr1;
 
-                int i, m, bitmapCount;
+                int i, m, enumCount;
                 m = this.Width;
                 if (vScrollBar1.Visible) m = m - 16;
 
@@ -103,9 +103,9 @@ namespace MireTix
                 //fill with white color all
                 gr1.FillRectangle(new SolidBrush(Color.White), 0, 0, m, this.Height);
 
-                bitmapCount = itemEnum.EnumCount;
+                enumCount = itemEnum.EnumCount;
                 int currY = 0;
-                for (i = 0; i < bitmapCount; i++)
+                for (i = 0; i < enumCount; i++)
                     if ((i >= vScrollBar1.Value) && (i <= vScrollBar1.Value + maxOnScreen - 1))
                     {
                         gr1.DrawString(((ZENTARELPropertyGridItemCaption)
@@ -162,12 +162,12 @@ namespace MireTix
         {
             if (itemEnum != null)
             {
-                int bitmapCount;
+                int enumCount;
                 int i;
 
                 int currY = 0;
-                bitmapCount = itemEnum.EnumCount;
-                for (i = 0; i < bitmapCount; i++)
+                enumCount = itemEnum.EnumCount;
+                for (i = 0; i < enumCount; i++)
                     if ((i >= vScrollBar1.Value) && (i <= vScrollBar1.Value + maxOnScreen - 1))
                     {
                         if ((e.Y >= currY) && (e.Y < currY + Font.Height))

@@ -50,34 +50,34 @@ namespace MireTix
 			ZENTARELPropertyGridItem item = null;
 
 			if (type == ZENTARELPropertyGridItemType.Boolean)
-				item = (ZENTARELPropertyGridItem)(new ZENTARELPropertyGridItemBoolean());
+				item = new ZENTARELPropertyGridItemBoolean();
 
 			if (type == ZENTARELPropertyGridItemType.Category)
-				item = (ZENTARELPropertyGridItem)(new ZENTARELPropertyGridItemCategory());
+				item = new ZENTARELPropertyGridItemCategory();
 
 			if (type == ZENTARELPropertyGridItemType.Color)
-				item = (ZENTARELPropertyGridItem)(new ZENTARELPropertyGridItemColor());
+				item = new ZENTARELPropertyGridItemColor();
 
 			if (type == ZENTARELPropertyGridItemType.Enum)
-				item = (ZENTARELPropertyGridItem)(new ZENTARELPropertyGridItemEnum());
+				item = new ZENTARELPropertyGridItemEnum();
 
 			if (type == ZENTARELPropertyGridItemType.Float)
-				item = (ZENTARELPropertyGridItem)(new ZENTARELPropertyGridItemFloat());
+				item = new ZENTARELPropertyGridItemFloat();
 
 			if (type == ZENTARELPropertyGridItemType.Font)
-				item = (ZENTARELPropertyGridItem)(new ZENTARELPropertyGridItemFont());
+				item = new ZENTARELPropertyGridItemFont();
 
 			if (type == ZENTARELPropertyGridItemType.Integer)
-				item = (ZENTARELPropertyGridItem)(new ZENTARELPropertyGridItemInteger());
+				item = new ZENTARELPropertyGridItemInteger();
 
 			if (type == ZENTARELPropertyGridItemType.Picture)
-				item = (ZENTARELPropertyGridItem)(new ZENTARELPropertyGridItemPicture());
+				item = new ZENTARELPropertyGridItemPicture();
 
 			if (type == ZENTARELPropertyGridItemType.String)
-				item = (ZENTARELPropertyGridItem)(new ZENTARELPropertyGridItemString());
+				item = new ZENTARELPropertyGridItemString();
 
 			if (type == ZENTARELPropertyGridItemType.BitmapArray)
-				item = (ZENTARELPropertyGridItem)(new ZENTARELPropertyGridItemBitmapArray());
+				item = new ZENTARELPropertyGridItemBitmapArray();
 
 			if (item != null)
 			{
@@ -262,12 +262,10 @@ namespace MireTix
 
 			for (int i = 0; i < num; i++)
 			{
-				PropertyDescriptorCollection cat = TypeDescriptor.GetProperties(CategoryToConvert[i]);
+				PropertyDescriptorCollection itemProperties = TypeDescriptor.GetProperties(CategoryToConvert[i]);
 
-				ZENTARELPropertyDescriptor pd = new ZENTARELPropertyDescriptor(cat[0]);
+				ZENTARELPropertyDescriptor pd = new ZENTARELPropertyDescriptor(itemProperties[0]);
 				
-				ZENTARELPropertyGridItemType type = CategoryToConvert[i].ItemType;
-			
 				if (CategoryToConvert[i].ItemType == ZENTARELPropertyGridItemType.Category)
 				{
 					ZENTARELPropertyGridItemCategoryConverter conv = new ZENTARELPropertyGridItemCategoryConverter();
@@ -371,12 +369,10 @@ namespace MireTix
 
 				for (int i = 0; i < num; i++)
 				{
-					PropertyDescriptorCollection category = TypeDescriptor.GetProperties(cat[i]);
+					PropertyDescriptorCollection itemProperties = TypeDescriptor.GetProperties(cat[i]);
 
-					ZENTARELPropertyDescriptor pd = new ZENTARELPropertyDescriptor(category[0]);
+					ZENTARELPropertyDescriptor pd = new ZENTARELPropertyDescriptor(itemProperties[0]);
 					
-					ZENTARELPropertyGridItemType type = cat[i].ItemType;
-			
 					if (cat[i].ItemType == ZENTARELPropertyGridItemType.Category)
 					{
 						ZENTARELPropertyGridItemCategoryConverter conv = new ZENTARELPropertyGridItemCategoryConverter();
