@@ -228,7 +228,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
                         {
                             TextBox textBox = (TextBox)customControl;
                             VisualPropertyGridItem item = (VisualPropertyGridItem)textBox.Tag;
-                            item.Value = (string)textBox.Text;
+                            item.Value = textBox.Text;
                             if (OnValueChanged != null)
                                 OnValueChanged(new VisualPropertyGridEventArgs(item, null));
                         }
@@ -278,10 +278,9 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
 
     private void VisualPropertyGrid_CustomControlDrawItem(object sender, DrawItemEventArgs e)
     {
-        VisualPropertyGridItem vpgItem = dropDownActiveItem;
-        if (vpgItem.Type == VisualPropertyGridItemType.Enumeration)
+        VisualPropertyGridItem item = dropDownActiveItem;
+        if (item.Type == VisualPropertyGridItemType.Enumeration)
         {
-            VisualPropertyGridItem item = vpgItem;
             e.DrawBackground();
             e.Graphics.DrawString(item.EnumItems[e.Index], this.Font, new System.Drawing.SolidBrush(itemForeColor), e.Bounds.Left, e.Bounds.Top);
         }
@@ -451,7 +450,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
         int top = -vScrollBar.Value * (Font.Height + 5);
         for (int i = 0; i < categories.Count; i++)
         {
-            VisualPropertyGridItem category = (VisualPropertyGridItem)categories[i];
+            VisualPropertyGridItem category = categories[i];
             top += DrawCategory(category, gr, 0, top);
         }
         gr.Dispose();
@@ -486,7 +485,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
                                 textBox.ForeColor = itemForeColor;
                                 textBox.BorderStyle = BorderStyle.None;
                                 textBox.Text = "";
-                                textBox.AppendText(((VisualPropertyGridItem)v.Item).Value.ToString());
+                                textBox.AppendText(v.Item.Value.ToString());
                                 textBox.Tag = v.Item;
 
                                 textBox.KeyDown += new KeyEventHandler(VisualPropertyGrid_CustomControlKeyDown);
@@ -497,7 +496,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
                             break;
                         case VisualPropertyGridItemType.Enumeration:
                             {
-                                VisualPropertyGridItem item = (VisualPropertyGridItem)v.Item;
+                                VisualPropertyGridItem item = v.Item;
 
                                 dropDownActiveItem = item;
 
@@ -533,7 +532,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
                             break;
                         case VisualPropertyGridItemType.Color:
                             {
-                                VisualPropertyGridItem item = (VisualPropertyGridItem)v.Item;
+                                VisualPropertyGridItem item = v.Item;
                                 Button button = new Button();
 
                                 button.Location = new Point(v.VisibleArea.Right - 42, v.VisibleArea.Top);

@@ -108,7 +108,7 @@ public class VisualPropertyGridItem
     {
         int idx = (int)val;
         if (idx >= 0 && idx < enumItems.Count)
-            return enumItems[(int)val];
+            return enumItems[idx];
         else
             return "";
     }
