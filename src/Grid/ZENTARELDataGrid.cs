@@ -182,7 +182,7 @@ namespace MireTix.Grid
             ZENTARELDataRow row;
             ZENTARELDataCell cell;
             SizeF s;
-            int y, lastRow, lastRowClipped, translationX;
+            int y, lastRow, clippedWidth, translationX;
             int visibleRows, lastVisibleRow;
             int[] stringSize;
             int tableWidth, tableHeight;
@@ -207,12 +207,12 @@ namespace MireTix.Grid
             tableHeight = ((Font.Height + 4) * (table.RowCount + 2));
             
             lastRow = (tableHeight - (ClientSize.Height - 17)) / (Font.Height + 4);
-            lastRowClipped = (tableWidth - (ClientSize.Width - 17));
+            clippedWidth = (tableWidth - (ClientSize.Width - 17));
 
             if (lastRow < 0)
                 lastRow = 0;
-            if (lastRowClipped < 0)
-                lastRowClipped = 0;
+            if (clippedWidth < 0)
+                clippedWidth = 0;
 
             bufferGraphics.Graphics.SetClip(new RectangleF(0, 0, ClientSize.Width - vScrollBar.Width, ClientSize.Height - hScrollBar.Height));
             bufferGraphics.Graphics.Clear(BackColor);
@@ -333,7 +333,7 @@ namespace MireTix.Grid
             
             bufferGraphics.Render();
 
-            hScrollBar.Maximum = lastRowClipped;
+            hScrollBar.Maximum = clippedWidth;
             vScrollBar.Maximum = lastRow;
         }
 
@@ -518,7 +518,7 @@ namespace MireTix.Grid
                 return;
             }
             
-            bool sclFound = false;
+            bool borderFound = false;
 
             if ((e.Y < Font.Height + 4) && (e.X > 20))
             {
@@ -529,14 +529,14 @@ namespace MireTix.Grid
                     if ((e.X >= columnPosition + column.Width - 1) && (e.X < columnPosition + column.Width + 1))
                     {
                         Cursor = Cursors.VSplit;
-                        sclFound = true;
+                        borderFound = true;
                         break;
                     }
                     columnPosition += column.Width;
                 }
             }
 
-            if (!sclFound)
+            if (!borderFound)
                     Cursor = Cursors.Default;
         }
 
@@ -696,10 +696,9 @@ namespace MireTix.Grid
         {
             get
             {
-                DesignerVerbCollection Verbs = new DesignerVerbCollection(
+                return new DesignerVerbCollection(
                     new DesignerVerb[]{new DesignerVerb("DataTable Designer", 
                     new EventHandler(onVerb))});
-                return Verbs;
             }
         }
 

@@ -61,13 +61,13 @@ namespace MireTix.Grid
                 ADODB.Recordset schemaData = accessConnection.OpenSchema(ADODB.SchemaEnum.adSchemaTables, Missing,
                                                                          Missing);
                 object[,] schemaArr = schemaData.GetRows(-1, Missing, Missing) as object[,];
-                string tt;
+                string tableType;
 
                 tableName = "";
                 for (int i = 0; i <= schemaArr.GetUpperBound(1); i++)
                 {
-                    tt = schemaArr[3, i].ToString().ToLower();
-                    if (tt.Equals("table"))
+                    tableType = schemaArr[3, i].ToString().ToLower();
+                    if (tableType.Equals("table"))
                     {
                         tableName = schemaArr[2, i].ToString();
                         break;
@@ -84,15 +84,15 @@ namespace MireTix.Grid
 
             //extract our actual data into an array.
             object[,] dataArr = accessRecordset.EOF ? new object[columns.Count, 0] : accessRecordset.GetRows(-1, Missing, Missing) as object[,];
-            int cols = columns.Count;
-            int rws = dataArr.Length/columns.Count;
+            int columnCount = columns.Count;
+            int rowCount = dataArr.Length/columns.Count;
 
             //create our data structure.
-            for (int i = 0; i < rws; i++)
+            for (int i = 0; i < rowCount; i++)
             {
                 row = new ZENTARELDataRow(colArr, rows.Count);
                 rows.Add(row);
-                for (int j = 0; j < cols; j++)
+                for (int j = 0; j < columnCount; j++)
                     row.Cells[j].Value = dataArr[j, i].ToString();
             }
         }
