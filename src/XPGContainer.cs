@@ -15,20 +15,20 @@ namespace MireTix
             InitializeComponent();
         }
 
-        public void SetReadOnlyToCategory(XtremePropertyGrid.PropertyGridItem category, bool v)
+        public void SetReadOnlyToCategory(XtremePropertyGrid.PropertyGridItem category, bool readOnly)
         {
             for (int i = 0; i < category.Childs.Count; i++)
             {
                 if (category.Childs[i + 1].Type != XtremePropertyGrid.PropertyItemType.PropertyItemCategory)
-                    category.Childs[i + 1].ReadOnly = v;
-                SetReadOnlyToCategory(category.Childs[i + 1], v);
+                    category.Childs[i + 1].ReadOnly = readOnly;
+                SetReadOnlyToCategory(category.Childs[i + 1], readOnly);
             }
         }
 
-        public void SetReadOnlyToAllItems(bool v)
+        public void SetReadOnlyToAllItems(bool readOnly)
         {
             for (int i = 0; i < propertyGrid.Categories.Count; i++)           
-                SetReadOnlyToCategory(propertyGrid.Categories[i + 1], v);
+                SetReadOnlyToCategory(propertyGrid.Categories[i + 1], readOnly);
         }
 
         /// <summary>
