@@ -85,7 +85,7 @@ namespace MireTix
 		int lineX2, lineY2;
 		int lineColor;
 		bool circleActive;
-		float circleRay;
+		float circleRadius;
 		int circleColor;
 		bool polygonActive;
 		int[] polygonX = null;
@@ -1066,40 +1066,40 @@ namespace MireTix
 			if (displayImage_checkBox.Checked && backBitmap!=null)
 				gr.DrawImage(backBitmap, 0, 0, pictureBox.Width, pictureBox.Height);
 
-			Pen grlp;
+			Pen gridPen;
 			ZENTARELSupport.PatternDot dot;
 			int x, y;
 
 			if (displayGrid_checkBox.Checked && currentPattern != null)
 			{
-				grlp = new Pen(Color.Magenta, 1.0f);
-				grlp.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+				gridPen = new Pen(Color.Magenta, 1.0f);
+				gridPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
 				n = currentPattern.BuiltCaliber/ToInt32(starSize_ultraTextEditor.Text, 1);
 				for (i=0; i<n; i++)
 				{
-					gr.DrawLine(grlp, (i+1)*pictureBox.Width/n, 0, (i+1)*pictureBox.Width/n, pictureBox.Height);
-					gr.DrawLine(grlp, 0, (i+1)*pictureBox.Height/n, pictureBox.Width, (i+1)*pictureBox.Height/n);
+					gr.DrawLine(gridPen, (i+1)*pictureBox.Width/n, 0, (i+1)*pictureBox.Width/n, pictureBox.Height);
+					gr.DrawLine(gridPen, 0, (i+1)*pictureBox.Height/n, pictureBox.Width, (i+1)*pictureBox.Height/n);
 				}
 			}
 
 			if (displayCircularFrame_checkBox.Checked && currentPattern != null)
 			{
-				float bsz;
-				int sz, csz;
-				bsz = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
-				sz = (int)(bsz*pictureBox.Width);
-				csz = sz*2+3;
+				float starSize;
+				int sz, ringSpacing;
+				starSize = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
+				sz = (int)(starSize*pictureBox.Width);
+				ringSpacing = sz*2+3;
 				if (pictureBox.Width>pictureBox.Height)
-					n = pictureBox.Height/2/csz;
+					n = pictureBox.Height/2/ringSpacing;
 				else
-					n = pictureBox.Width/2/csz;
+					n = pictureBox.Width/2/ringSpacing;
 
 				for (i=0; i<n; i++)
-					gr.DrawEllipse(new Pen(Color.Magenta, 1.0f), pictureBox.Width/2-csz*(i+1), pictureBox.Height/2-csz*(i+1), csz*(i+1)*2, csz*(i+1)*2);
+					gr.DrawEllipse(new Pen(Color.Magenta, 1.0f), pictureBox.Width/2-ringSpacing*(i+1), pictureBox.Height/2-ringSpacing*(i+1), ringSpacing*(i+1)*2, ringSpacing*(i+1)*2);
 			}
 
 			int sx, sy;
-			Pen pn;
+			Pen selectionPen;
 			if (currentPattern != null)
 			{
 				n = currentPattern.GetDotCount();
@@ -1124,10 +1124,10 @@ namespace MireTix
 					if (selectedDotPos==i)
 					{
 						gr.DrawRectangle(Pens.Yellow, x-sx, y-sy, sx*2, sy*2);
-						pn = new Pen(Color.Green, 1.0f);
-						pn.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
-						pn.DashCap = System.Drawing.Drawing2D.DashCap.Round;
-						gr.DrawRectangle(pn, x-sx, y-sy, sx*2, sy*2);
+						selectionPen = new Pen(Color.Green, 1.0f);
+						selectionPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+						selectionPen.DashCap = System.Drawing.Drawing2D.DashCap.Round;
+						gr.DrawRectangle(selectionPen, x-sx, y-sy, sx*2, sy*2);
 					}
 
 					if (displayNumbers_checkBox.Checked && selectedDotPos!=i)
@@ -1163,88 +1163,88 @@ namespace MireTix
 			}
 
 			int lcount;
-			float dx, dy, fcount, scount2, b;
+			float dx, dy, dotX, dotY, spacing;
 			if (lineActive)
 			{
-				float bsz;
-				bsz= (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
-				sx = (int)(bsz*pictureBox.Width/2);
-				sy = (int)(bsz*pictureBox.Height/2);
-				fcount = (float)lineX1/(float)pictureBox.Width;
-				scount2 = (float)lineY1/(float)pictureBox.Height;
-				float ax = (float)lineX2/(float)pictureBox.Width - fcount;
-				float ay = (float)lineY2/(float)pictureBox.Height - scount2;
+				float starSize;
+				starSize= (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
+				sx = (int)(starSize*pictureBox.Width/2);
+				sy = (int)(starSize*pictureBox.Height/2);
+				dotX = (float)lineX1/(float)pictureBox.Width;
+				dotY = (float)lineY1/(float)pictureBox.Height;
+				float ax = (float)lineX2/(float)pictureBox.Width - dotX;
+				float ay = (float)lineY2/(float)pictureBox.Height - dotY;
 
-				b = bsz + 1.0f/currentPattern.BuiltCaliber;
-				float s = (float)Math.Sqrt((double)(ax*ax+ay*ay));
-				dx = (ax)/s;
-				dy = (ay)/s;
-				lcount = (int)(s / b);
-				float z2 = (s-b*lcount);
-				b += (float)(z2 / lcount);
+				spacing = starSize + 1.0f/currentPattern.BuiltCaliber;
+				float length = (float)Math.Sqrt(ax*ax+ay*ay);
+				dx = (ax)/length;
+				dy = (ay)/length;
+				lcount = (int)(length / spacing);
+				float remainder = (length-spacing*lcount);
+				spacing += remainder / lcount;
 				for (i=0; i<=lcount; i++)
 				{
-					gr.FillEllipse(new SolidBrush(Color.FromArgb(lineColor|0x3f000000)), (int)(fcount*pictureBox.Width)-sx, (int)(scount2*pictureBox.Height)-sy, sx*2, sy*2);
-					fcount += dx*b;
-					scount2 += dy*b;
+					gr.FillEllipse(new SolidBrush(Color.FromArgb(lineColor|0x3f000000)), (int)(dotX*pictureBox.Width)-sx, (int)(dotY*pictureBox.Height)-sy, sx*2, sy*2);
+					dotX += dx*spacing;
+					dotY += dy*spacing;
 				}
 			}
 
-			float circleR;
-			float cx, cy, pb, pidecoupe;
+			float angle;
+			float cosine, angleStep, chord, angleRemainder;
 			int cx2, cy2;
 			if (circleActive)
 			{
-				float bsz;
-				bsz = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
-				pb = bsz + 1.0f/currentPattern.BuiltCaliber;
-				sx = (int)(bsz*pictureBox.Width/2);
-				sy = (int)(bsz*pictureBox.Height/2);
-				cx = (float)(1.0-pb*pb/(2.0*circleRay*circleRay));
-				if (cx>=-1.0f && cx<=1.0f)
+				float starSize;
+				starSize = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
+				chord = starSize + 1.0f/currentPattern.BuiltCaliber;
+				sx = (int)(starSize*pictureBox.Width/2);
+				sy = (int)(starSize*pictureBox.Height/2);
+				cosine = (float)(1.0-chord*chord/(2.0*circleRadius*circleRadius));
+				if (cosine>=-1.0f && cosine<=1.0f)
 				{
-					cy = (float)Math.Acos(cx);
-					lcount = (int)((2*3.14159265358979323846) / cy);
-					pidecoupe = 2*3.14159265358979323846f-lcount*cy;
-					cy += pidecoupe/lcount;
-					circleR = 0.0f;
+					angleStep = (float)Math.Acos(cosine);
+					lcount = (int)((2*Math.PI) / angleStep);
+					angleRemainder = 2*(float)Math.PI-lcount*angleStep;
+					angleStep += angleRemainder/lcount;
+					angle = 0.0f;
 					for (i=0; i<lcount; i++)
 					{
-						cx2 = pictureBox.Width/2 + (int)(Math.Cos(circleR)*(circleRay)*pictureBox.Width);
-						cy2 = pictureBox.Height/2 + (int)(Math.Sin(circleR)*(circleRay)*pictureBox.Height);
+						cx2 = pictureBox.Width/2 + (int)(Math.Cos(angle)*(circleRadius)*pictureBox.Width);
+						cy2 = pictureBox.Height/2 + (int)(Math.Sin(angle)*(circleRadius)*pictureBox.Height);
 
 						gr.FillEllipse(new SolidBrush(Color.FromArgb(circleColor|0x3f000000)), cx2-sx, cy2-sy, sx*2, sy*2);
-						circleR += cy;
+						angle += angleStep;
 					}
 				}
 			}
 
 			int dpx, dpy, k;
-			float psr, psc, ps2, cx3, cy3, ppb, ppb2, pp, pr;
+			float stepX, stepY, sideSpacing, toX, toY, fromX, fromY, sideRemainder, sideLength;
 			if (polygonActive)
 			{
-				float bsz;
-				bsz = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
-				dpx = (int)(bsz*pictureBox.Width*.5f);
-				dpy = (int)(bsz*pictureBox.Height*.5f);
+				float starSize;
+				starSize = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
+				dpx = (int)(starSize*pictureBox.Width*.5f);
+				dpy = (int)(starSize*pictureBox.Height*.5f);
 				for (i=0; i<polygonCount-1; i++)
 				{
-					ppb = (float)polygonX[i]/(float)pictureBox.Width;
-					ppb2 = (float)polygonY[i]/(float)pictureBox.Height;
-					cx3 = (float)polygonX[i+1]/(float)pictureBox.Width;
-					cy3 = (float)polygonY[i+1]/(float)pictureBox.Height;
-					pr = (float)Math.Sqrt((cx3-ppb)*(cx3-ppb) + (cy3-ppb2)*(cy3-ppb2));
-					psr = (cx3-ppb)/(float)pr;
-					psc = (cy3-ppb2)/(float)pr;
-					ps2 = bsz + 1.0f/currentPattern.BuiltCaliber;
-					lcount = (int)(pr / ps2);
-					pp = pr - ps2*lcount;
-					ps2 += (float)(pp / lcount);
+					fromX = (float)polygonX[i]/(float)pictureBox.Width;
+					fromY = (float)polygonY[i]/(float)pictureBox.Height;
+					toX = (float)polygonX[i+1]/(float)pictureBox.Width;
+					toY = (float)polygonY[i+1]/(float)pictureBox.Height;
+					sideLength = (float)Math.Sqrt((toX-fromX)*(toX-fromX) + (toY-fromY)*(toY-fromY));
+					stepX = (toX-fromX)/sideLength;
+					stepY = (toY-fromY)/sideLength;
+					sideSpacing = starSize + 1.0f/currentPattern.BuiltCaliber;
+					lcount = (int)(sideLength / sideSpacing);
+					sideRemainder = sideLength - sideSpacing*lcount;
+					sideSpacing += sideRemainder / lcount;
 					for (k=0; k<lcount; k++)
 					{
-						gr.FillEllipse(new SolidBrush(Color.FromArgb(polygonColor|0x3f000000)), (int)(ppb*pictureBox.Width)-dpx, (int)(ppb2*pictureBox.Height)-dpy, dpx*2, dpy*2);
-						ppb += psr*ps2;
-						ppb2 += psc*ps2;
+						gr.FillEllipse(new SolidBrush(Color.FromArgb(polygonColor|0x3f000000)), (int)(fromX*pictureBox.Width)-dpx, (int)(fromY*pictureBox.Height)-dpy, dpx*2, dpy*2);
+						fromX += stepX*sideSpacing;
+						fromY += stepY*sideSpacing;
 					}
 				}
 
@@ -1400,7 +1400,7 @@ namespace MireTix
 				float dx, dy;
 				dx = (float)(e.X-pictureBox.Width/2)/(float)pictureBox.Width;
 				dy = (float)(e.Y-pictureBox.Height/2)/(float)pictureBox.Height;
-				circleRay = (float)Math.Sqrt(dx*dx+dy*dy);
+				circleRadius = (float)Math.Sqrt(dx*dx+dy*dy);
 				circleColor = colors[0];
 				needRepaint = true;
 			}
@@ -1414,7 +1414,7 @@ namespace MireTix
 				needRepaint = true;
 				if (e.Button == MouseButtons.Right)
 				{
-					float tx = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
+					float starSize = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
 					int pw = pictureBox.Width;
 					int ph = pictureBox.Height;
 
@@ -1425,18 +1425,18 @@ namespace MireTix
 						float x2 = (float)polygonX[i+1]/(float)pw;
 						float y2 = (float)polygonY[i+1]/(float)ph;
 						float l = (float)Math.Sqrt((x2-x1)*(x2-x1) + (y2-y1)*(y2-y1));
-						float dx = (x2-x1)/(float)l;
-						float dy = (y2-y1)/(float)l;
+						float dx = (x2-x1)/l;
+						float dy = (y2-y1)/l;
 
-						float l2 = tx + 1.0f/currentPattern.BuiltCaliber;
-						int k = (int)(l / l2);
-						float r = l - l2*k;
-						l2 += (float)(r / k);
+						float spacing = starSize + 1.0f/currentPattern.BuiltCaliber;
+						int k = (int)(l / spacing);
+						float remainder = l - spacing*k;
+						spacing += remainder / k;
 						for (int j=0; j<k; j++)
 						{
 							AddNewDot((int)(x1*pw), (int)(y1*ph));
-							x1 += dx * l2;
-							y1 += dy * l2;
+							x1 += dx * spacing;
+							y1 += dy * spacing;
 						}
 					}
 					AddNewDot(polygonX[polygonCount-1], polygonY[polygonCount-1]);
@@ -1537,7 +1537,7 @@ namespace MireTix
 					float dx, dy;
 					dx = (float)(e.X-pictureBox.Width/2)/(float)pictureBox.Width;
 					dy = (float)(e.Y-pictureBox.Height/2)/(float)pictureBox.Height;
-					circleRay = (float)Math.Sqrt(dx*dx+dy*dy);
+					circleRadius = (float)Math.Sqrt(dx*dx+dy*dy);
 					needRepaint = true;
 				}
 				if (toolActive == 4)		// polygon
@@ -1563,48 +1563,48 @@ namespace MireTix
 
 			if (toolActive == 2)	// line
 			{
-				int lcount, sjj;
-				float psize, psize2;
+				int lcount, i;
+				float spacing, remainder;
 				float x1, y1, x2, y2, dx, dy, l;
-				float tx = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
+				float starSize = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
 				x1 = (float)lineX1/(float)pictureBox.Width;
 				y1 = (float)lineY1/(float)pictureBox.Height;
 				x2 = (float)lineX2/(float)pictureBox.Width;
 				y2 = (float)lineY2/(float)pictureBox.Height;
 				l = (float)Math.Sqrt((x2-x1)*(x2-x1) + (y2-y1)*(y2-y1));
-				dx = (x2-x1)/(float)l;
-				dy = (y2-y1)/(float)l;
+				dx = (x2-x1)/l;
+				dy = (y2-y1)/l;
 
-				psize = tx + 1.0f/currentPattern.BuiltCaliber;
-				lcount = (int)(l / psize);
-				psize2 = l - psize*lcount;
-				psize += (float)(psize2 / lcount);
-				for (sjj=0; sjj<=lcount; sjj++)
+				spacing = starSize + 1.0f/currentPattern.BuiltCaliber;
+				lcount = (int)(l / spacing);
+				remainder = l - spacing*lcount;
+				spacing += remainder / lcount;
+				for (i=0; i<=lcount; i++)
 				{
 					AddNewDot((int)(x1*pictureBox.Width), (int)(y1*pictureBox.Height));
-					x1 += dx * psize;
-					y1 += dy * psize;
+					x1 += dx * spacing;
+					y1 += dy * spacing;
 				}
 
 			}
 			if (toolActive == 3)	// circle
 			{
-				float tx = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
-				float x2, y2, b2, psize;
-				float b = tx + (float)(1.0f/currentPattern.BuiltCaliber);
-				x2 = (float)(1.0-b*b/(2.0*circleRay*circleRay));
-				if (x2>=-1.0f && x2<=1.0f)
+				float starSize = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
+				float cosine, angleStep, angle, angleRemainder;
+				float chord = starSize + 1.0f/currentPattern.BuiltCaliber;
+				cosine = (float)(1.0-chord*chord/(2.0*circleRadius*circleRadius));
+				if (cosine>=-1.0f && cosine<=1.0f)
 				{
-					y2 = (float)Math.Acos(x2);
-					int k2;
-					int help = (int)((2*System.Math.PI) / y2);
-					psize = (float)(2*System.Math.PI) - help*y2;
-					y2 += psize/help;
-					b2 = 0.0f;
-					for (k2=0; k2<help; k2++)
+					angleStep = (float)Math.Acos(cosine);
+					int k;
+					int count = (int)((2*System.Math.PI) / angleStep);
+					angleRemainder = (float)(2*System.Math.PI) - count*angleStep;
+					angleStep += angleRemainder/count;
+					angle = 0.0f;
+					for (k=0; k<count; k++)
 					{
-						AddNewDot(pictureBox.Width/2 + (int)(Math.Cos(b2)*(circleRay)*pictureBox.Width), pictureBox.Height/2 + (int)(Math.Sin(b2)*(circleRay)*pictureBox.Height));
-						b2 += y2;
+						AddNewDot(pictureBox.Width/2 + (int)(Math.Cos(angle)*(circleRadius)*pictureBox.Width), pictureBox.Height/2 + (int)(Math.Sin(angle)*(circleRadius)*pictureBox.Height));
+						angle += angleStep;
 					}
 				}
 				needRepaint = true;
@@ -1670,25 +1670,25 @@ namespace MireTix
 		{
 			if (backBitmap != null && currentPattern != null)
 			{
-				int k, l, psize;
-				int i, j, v, sx, sy, bx, by, oldcol;
+				int columnCount, rowCount, y;
+				int i, j, x, sx, sy, bx, by, oldcol;
 
-				float tx = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
-				sx = (int)(tx*pictureBox.Width);
-				sy = (int)(tx*pictureBox.Height);
-				k = pictureBox.Width / (sx+2);
-				l = pictureBox.Height / (sy+2);
+				float starSize = (float)ToInt32(starSize_ultraTextEditor.Text, 1)/(float)currentPattern.BuiltCaliber;
+				sx = (int)(starSize*pictureBox.Width);
+				sy = (int)(starSize*pictureBox.Height);
+				columnCount = pictureBox.Width / (sx+2);
+				rowCount = pictureBox.Height / (sy+2);
 				oldcol = colors[0];
-				for (i=0; i<l; i++)
+				for (i=0; i<rowCount; i++)
 				{
-					for (j=0; j<k; j++)
+					for (j=0; j<columnCount; j++)
 					{
-						v = sx/2 + j*pictureBox.Width/k;
-						psize = sy/2 + i*pictureBox.Height/l;
-						bx = v * backBitmap.Width / pictureBox.Width;
-						by = psize * backBitmap.Height / pictureBox.Height;
+						x = sx/2 + j*pictureBox.Width/columnCount;
+						y = sy/2 + i*pictureBox.Height/rowCount;
+						bx = x * backBitmap.Width / pictureBox.Width;
+						by = y * backBitmap.Height / pictureBox.Height;
 						colors[0] = backBitmap.GetPixel (bx, by).ToArgb() & 0xffffff;
-						AddNewDot(v, psize);
+						AddNewDot(x, y);
 					}
 				}
 				colors[0] = oldcol;
@@ -2127,7 +2127,7 @@ namespace MireTix
 
 				int pw = ZENTARELSupport.General.ToInt32(dialog.patternWidth_ultraTextEditor.Text);		// (in Meters)
 				int ph = ZENTARELSupport.General.ToInt32(dialog.patternHeight_ultraTextEditor.Text);		// (in Meters)
-				int d2 = ZENTARELSupport.General.ToInt32(dialog.shootingHeight_ultraTextEditor.Text);		// (in Meters)
+				int shootingHeight = ZENTARELSupport.General.ToInt32(dialog.shootingHeight_ultraTextEditor.Text);		// (in Meters)
 
 				System.IO.FileStream fs = new System.IO.FileStream(fn, System.IO.FileMode.Create);
 				fs.Write(SCXTemplate.content, 0, SCXTemplate.content.Length);
@@ -2137,35 +2137,35 @@ namespace MireTix
 				cn.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;" + "Data Source=" + fn;
 				cn.Open();
 
-				OleDbCommand cmd2 = cn.CreateCommand();
+				OleDbCommand command = cn.CreateCommand();
 				for (int i=0; i<currentPattern.GetDotCount(); i++)
 				{
 					ZENTARELSupport.PatternDot dot = currentPattern.GetDot(i);
 					float dx = (float)((dot.x-0.5)*pw);
 					float dy = (float)((dot.y-0.5)*ph);
 					float d = (float)(Math.Sqrt(dx*dx + dy*dy));
-					int pan = (int)(Math.Atan2(dy,dx)*180.0/3.14159265f);
-					int tilt = (int)(Math.Atan2(Math.Sqrt(d2*d2-d*d), d)*180.0/3.14159265f);		// from 0 to 90
+					int pan = (int)(Math.Atan2(dy,dx)*180.0/(float)Math.PI);
+					int tilt = (int)(Math.Atan2(Math.Sqrt(shootingHeight*shootingHeight-d*d), d)*180.0/(float)Math.PI);		// from 0 to 90
 					while (pan < 0)	pan += 360;
 					while (pan > 359)	pan -= 360;
 					while (tilt < 0)	tilt += 360;
 					while (tilt > 359)	tilt += 360;
 
-					cmd2.CommandText = "INSERT INTO EVENTS" +
+					command.CommandText = "INSERT INTO EVENTS" +
 						"(PAN,TILT,HH,MM,SS,FF,PFT,POS,QTY,CAL,DUR,VISUALREFERENCE) VALUES(?,?,?,?,?,?,?,?,1,?,?,?)";
-					cmd2.Parameters.Clear();
-					cmd2.Parameters.AddWithValue("@pan", pan.ToString());
-					cmd2.Parameters.AddWithValue("@tilt", tilt.ToString());
-					cmd2.Parameters.AddWithValue("@hh", dialog.hh_ultraTextEditor.Text);
-					cmd2.Parameters.AddWithValue("@mm", dialog.mm_ultraTextEditor.Text);
-					cmd2.Parameters.AddWithValue("@ss", dialog.ss_ultraTextEditor.Text);
-					cmd2.Parameters.AddWithValue("@ff", dialog.ff_ultraTextEditor.Text);
-					cmd2.Parameters.AddWithValue("@pft", dialog.pft_ultraTextEditor.Text);
-					cmd2.Parameters.AddWithValue("@pos", dialog.pos_ultraTextEditor.Text);
-					cmd2.Parameters.AddWithValue("@cal", dialog.shootingHeight_ultraTextEditor.Text);
-					cmd2.Parameters.AddWithValue("@dur", dialog.duration_ultraTextEditor.Text);
-					cmd2.Parameters.AddWithValue("@visualReference", dialog.visualReference_ultraTextEditor.Text);
-					cmd2.ExecuteNonQuery();
+					command.Parameters.Clear();
+					command.Parameters.AddWithValue("@pan", pan.ToString());
+					command.Parameters.AddWithValue("@tilt", tilt.ToString());
+					command.Parameters.AddWithValue("@hh", dialog.hh_ultraTextEditor.Text);
+					command.Parameters.AddWithValue("@mm", dialog.mm_ultraTextEditor.Text);
+					command.Parameters.AddWithValue("@ss", dialog.ss_ultraTextEditor.Text);
+					command.Parameters.AddWithValue("@ff", dialog.ff_ultraTextEditor.Text);
+					command.Parameters.AddWithValue("@pft", dialog.pft_ultraTextEditor.Text);
+					command.Parameters.AddWithValue("@pos", dialog.pos_ultraTextEditor.Text);
+					command.Parameters.AddWithValue("@cal", dialog.shootingHeight_ultraTextEditor.Text);
+					command.Parameters.AddWithValue("@dur", dialog.duration_ultraTextEditor.Text);
+					command.Parameters.AddWithValue("@visualReference", dialog.visualReference_ultraTextEditor.Text);
+					command.ExecuteNonQuery();
 				}
 				cn.Close();
 			}
