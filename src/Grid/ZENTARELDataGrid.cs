@@ -200,7 +200,7 @@ namespace MireTix.Grid
             {
                 column = table.GetColumn(i);
                 s = bufferGraphics.Graphics.MeasureString(column.Name, Font);
-                stringSize[i] = (int)s.Width + (4);
+                stringSize[i] = (int)s.Width + 4;
                 tableWidth += column.Width;
             }
 
