@@ -12,6 +12,7 @@ namespace MireTix.Grid
     {
         ZENTARELDataTable table;
         BufferedGraphics bufferGraphics;
+        Graphics windowGraphics;
 
         bool controlPressed;
         Shared.VisualEditor editor;
@@ -34,10 +35,17 @@ namespace MireTix.Grid
 
         void CreateGraphicBuffer()
         {
-            Graphics gr = this.CreateGraphics();
+            if (this.ClientSize.Width <= vScrollBar.Width || this.ClientSize.Height <= hScrollBar.Height)
+                return;
+            if (bufferGraphics != null)
+            {
+                bufferGraphics.Dispose();
+                windowGraphics.Dispose();
+            }
+            windowGraphics = this.CreateGraphics();
 
             BufferedGraphicsManager.Current.MaximumBuffer = new Size(this.ClientSize.Width, this.ClientSize.Height);
-            bufferGraphics = BufferedGraphicsManager.Current.Allocate(gr, new Rectangle(0, 0, this.ClientSize.Width - vScrollBar.Width, this.ClientSize.Height - hScrollBar.Height));
+            bufferGraphics = BufferedGraphicsManager.Current.Allocate(windowGraphics, new Rectangle(0, 0, this.ClientSize.Width - vScrollBar.Width, this.ClientSize.Height - hScrollBar.Height));
             bufferGraphics.Graphics.SmoothingMode = SmoothingMode.HighSpeed;
             bufferGraphics.Graphics.CompositingQuality = CompositingQuality.HighSpeed;
             bufferGraphics.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
@@ -134,12 +142,19 @@ namespace MireTix.Grid
 
             col = Color.FromArgb(r, g, b);
 
-            gr.FillRectangle(new SolidBrush(col), x, y, w - 1, h - 1);
+            SolidBrush brush = new SolidBrush(col);
+            Pen pen1 = new Pen(color1), pen2 = new Pen(color2);
+
+            gr.FillRectangle(brush, x, y, w - 1, h - 1);
             gr.DrawRectangle(Pens.Black, x, y, w - 1, h - 1);
-            gr.DrawLine(new Pen(color1), x, y, x + w - 2, y);
-            gr.DrawLine(new Pen(color1), x, y, x, y + h - 2);
-            gr.DrawLine(new Pen(color2), x + 1, y + h - 2, x + w - 2, y + h - 2);
-            gr.DrawLine(new Pen(color2), x + w - 2, y, x + w - 2, y + h - 2);
+            gr.DrawLine(pen1, x, y, x + w - 2, y);
+            gr.DrawLine(pen1, x, y, x, y + h - 2);
+            gr.DrawLine(pen2, x + 1, y + h - 2, x + w - 2, y + h - 2);
+            gr.DrawLine(pen2, x + w - 2, y, x + w - 2, y + h - 2);
+
+            brush.Dispose();
+            pen1.Dispose();
+            pen2.Dispose();
         }
 
         private void DrawGradientCell(Graphics gr, int x, int y, int w, int h, Color color1, Color color2)
@@ -171,11 +186,12 @@ namespace MireTix.Grid
             }
 
             gr.DrawRectangle(Pens.Black, x, y, w - 1, h - 1);
+            pen.Dispose();
         }
 
         void DrawDataGrid()
         {
-            if (DesignMode)
+            if (DesignMode || bufferGraphics == null)
                 return;
 
             ZENTARELDataColumn column;
@@ -332,6 +348,8 @@ namespace MireTix.Grid
             }
             
             bufferGraphics.Render();
+            pen.Dispose();
+            brush.Dispose();
 
             hScrollBar.Maximum = clippedWidth;
             vScrollBar.Maximum = lastRow;

@@ -8,7 +8,7 @@ using Infragistics.Win;
 
 namespace MireTix.Grid
 {
-    public class ZENTARELDataTable
+    public class ZENTARELDataTable : IDisposable
     {
         private List<ZENTARELDataColumn> columns;
         private List<ZENTARELDataRow> rows;
@@ -42,6 +42,18 @@ namespace MireTix.Grid
             if (accessConnection != null)
                 accessConnection.Close();
         }
+
+        // closes the Access table now, not when the collector runs the finalizer
+        public void Dispose()
+        {
+            if (accessRecordset != null)
+                accessRecordset.Close();
+            if (accessConnection != null)
+                accessConnection.Close();
+            accessRecordset = null;
+            accessConnection = null;
+            GC.SuppressFinalize(this);
+        }
         public ZENTARELDataTable(string accessFilename, string tableName)
         {
             object Missing = System.Type.Missing;
@@ -61,6 +73,7 @@ namespace MireTix.Grid
                 ADODB.Recordset schemaData = accessConnection.OpenSchema(ADODB.SchemaEnum.adSchemaTables, Missing,
                                                                          Missing);
                 object[,] schemaArr = schemaData.GetRows(-1, Missing, Missing) as object[,];
+                schemaData.Close();
                 string tableType;
 
                 tableName = "";

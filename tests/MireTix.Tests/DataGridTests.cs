@@ -81,6 +81,11 @@ namespace MireTix.Tests
                 scroll.Value = 10;
                 Click(5, RowHeight + 2);
                 Assert.True(table.GetRow(10).IsSelected);
+
+                // shrunk below its scroll bars, as in a minimized window, it keeps going and draws when grown again
+                form.ClientSize = new Size(10, 10);
+                form.ClientSize = new Size(300, 200);
+                grid.Refresh();
             }
         }
 
