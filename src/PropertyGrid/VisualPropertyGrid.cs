@@ -82,6 +82,9 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
     #region New Methods
     public void AllocateBackBuffer()
     {
+        if (splitContainer.Panel1.Width == 0 || splitContainer.Panel1.Height == 0)
+            return;
+        backbuffer.Dispose();
         backbuffer = new Bitmap(splitContainer.Panel1.Width, splitContainer.Panel1.Height, PixelFormat.Format32bppRgb);
     }
 
@@ -198,7 +201,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
                                 if (OnValueChanged != null)
                                     OnValueChanged(new VisualPropertyGridEventArgs(item, null));
                             }
-                            catch (System.FormatException)
+                            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                             {
                                 MessageBox.Show("Error! User input doesn't respect the required data format!");
                             }
@@ -216,7 +219,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
                                 if (OnValueChanged != null)
                                     OnValueChanged(new VisualPropertyGridEventArgs(item, null));
                             }
-                            catch (System.FormatException)
+                            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                             {
                                 MessageBox.Show("Error! User input doesn't respect the required data format!");
                             }
@@ -248,6 +251,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
             }
 
             splitContainer.Panel1.Controls.RemoveByKey("customControl");
+            customControl.Dispose();
         }
     }
     #endregion
@@ -282,7 +286,8 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
         if (item.Type == VisualPropertyGridItemType.Enumeration)
         {
             e.DrawBackground();
-            e.Graphics.DrawString(item.EnumItems[e.Index], this.Font, new System.Drawing.SolidBrush(itemForeColor), e.Bounds.Left, e.Bounds.Top);
+            using (SolidBrush brush = new SolidBrush(itemForeColor))
+                e.Graphics.DrawString(item.EnumItems[e.Index], this.Font, brush, e.Bounds.Left, e.Bounds.Top);
         }
     }
 
@@ -298,6 +303,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
             if (OnValueChanged != null)
                 OnValueChanged(new VisualPropertyGridEventArgs(item, null));
         }
+        cDialog.Dispose();
         ValidateUserInput();
     }
 
@@ -397,6 +403,7 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
                     {
                         gr.DrawImage(imageToDraw, stringx, y + 1);
                         stringx += imageToDraw.Width + 2;
+                        imageToDraw.Dispose();
                     }
 
                     drawBrush.Color = itemForeColor;
@@ -431,6 +438,8 @@ public class VisualPropertyGrid : System.Windows.Forms.UserControl
             y += Font.Height + 5;
             curY += Font.Height + 5;
         }
+        drawBrush.Dispose();
+        drawPen.Dispose();
         return curY;
     }
 

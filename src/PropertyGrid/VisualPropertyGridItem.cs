@@ -106,7 +106,7 @@ public class VisualPropertyGridItem
 
     public string GetEnumString()
     {
-        int idx = (int)val;
+        int idx = val == null ? -1 : (int)val;
         if (idx >= 0 && idx < enumItems.Count)
             return enumItems[idx];
         else

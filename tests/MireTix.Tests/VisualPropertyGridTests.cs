@@ -80,6 +80,12 @@ namespace MireTix.Tests
                 Mouse(Panel, "MouseMove", 90, 30);
                 Mouse(Panel, "MouseUp", 90, 30);
                 Assert.Equal(90f / grid.Size.Width, Get<float>(grid, "valueSeparator"), 3);
+
+                // shrunk to nothing, as in a minimized window, it keeps its buffer and goes on drawing
+                grid.Dock = DockStyle.None;
+                grid.Size = Size.Empty;
+                grid.AllocateBackBuffer();
+                Call(grid, "categories_userControl_Paint", null, null);
             }
         }
 
@@ -104,11 +110,21 @@ namespace MireTix.Tests
                 Assert.Equal(90, caliber.Value);
                 Assert.Single(changes);
 
+                // a number past an Int32 is refused the same way
+                ClickValue(caliber);
+                Panel.Controls["customControl"].Text = "99999999999";
+                ClickInNextDialog("OK");
+                Key(Panel.Controls["customControl"], Keys.Return);
+                Assert.Equal(90, caliber.Value);
+
                 ClickValue(effect);
                 ComboBox combo = (ComboBox)Panel.Controls["customControl"];
                 combo.SelectedIndex = 1;
                 Assert.Equal(1, effect.Value);
                 Assert.Equal("Willow", effect.GetEnumString());
+                VisualPropertyGridItem unset = new VisualPropertyGridItem();
+                unset.EnumItems.Add("Peony");
+                Assert.Equal("", unset.GetEnumString());
                 Assert.Equal(2, changes.Count);
             }
         }
