@@ -1080,6 +1080,7 @@ namespace MireTix
 					gr.DrawLine(gridPen, (i+1)*pictureBox.Width/n, 0, (i+1)*pictureBox.Width/n, pictureBox.Height);
 					gr.DrawLine(gridPen, 0, (i+1)*pictureBox.Height/n, pictureBox.Width, (i+1)*pictureBox.Height/n);
 				}
+				gridPen.Dispose();
 			}
 
 			if (displayCircularFrame_checkBox.Checked && currentPattern != null)
@@ -1095,7 +1096,8 @@ namespace MireTix
 					n = pictureBox.Width/2/ringSpacing;
 
 				for (i=0; i<n; i++)
-					gr.DrawEllipse(new Pen(Color.Magenta, 1.0f), pictureBox.Width/2-ringSpacing*(i+1), pictureBox.Height/2-ringSpacing*(i+1), ringSpacing*(i+1)*2, ringSpacing*(i+1)*2);
+					using (Pen ringPen = new Pen(Color.Magenta, 1.0f))
+						gr.DrawEllipse(ringPen, pictureBox.Width/2-ringSpacing*(i+1), pictureBox.Height/2-ringSpacing*(i+1), ringSpacing*(i+1)*2, ringSpacing*(i+1)*2);
 			}
 
 			int sx, sy;
@@ -1114,11 +1116,14 @@ namespace MireTix
 					sx = (int)(dot.size*pictureBox.Width)/2;
 					sy = (int)(dot.size*pictureBox.Height)/2;
 					if (dot.colors[1] == 0)
-						gr.FillEllipse(new SolidBrush(ToColor(dot.colors[0])), x-sx, y-sy, sx*2, sy*2);
+						using (SolidBrush starBrush = new SolidBrush(ToColor(dot.colors[0])))
+							gr.FillEllipse(starBrush, x-sx, y-sy, sx*2, sy*2);
 					else
 					{
-						gr.FillEllipse(new SolidBrush(ToColor(dot.colors[1])), x-sx, y-sy, sx*2, sy*2);
-						gr.FillEllipse(new SolidBrush(ToColor(dot.colors[0])), x-sx+2, y-sy+2, sx*2-4, sy*2-4);
+						using (SolidBrush rimBrush = new SolidBrush(ToColor(dot.colors[1])))
+							gr.FillEllipse(rimBrush, x-sx, y-sy, sx*2, sy*2);
+						using (SolidBrush starBrush = new SolidBrush(ToColor(dot.colors[0])))
+							gr.FillEllipse(starBrush, x-sx+2, y-sy+2, sx*2-4, sy*2-4);
 					}
 
 					if (selectedDotPos==i)
@@ -1128,6 +1133,7 @@ namespace MireTix
 						selectionPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
 						selectionPen.DashCap = System.Drawing.Drawing2D.DashCap.Round;
 						gr.DrawRectangle(selectionPen, x-sx, y-sy, sx*2, sy*2);
+						selectionPen.Dispose();
 					}
 
 					if (displayNumbers_checkBox.Checked && selectedDotPos!=i)
@@ -1184,7 +1190,8 @@ namespace MireTix
 				spacing += remainder / lcount;
 				for (i=0; i<=lcount; i++)
 				{
-					gr.FillEllipse(new SolidBrush(Color.FromArgb(lineColor|0x3f000000)), (int)(dotX*pictureBox.Width)-sx, (int)(dotY*pictureBox.Height)-sy, sx*2, sy*2);
+					using (SolidBrush previewBrush = new SolidBrush(Color.FromArgb(lineColor|0x3f000000)))
+						gr.FillEllipse(previewBrush, (int)(dotX*pictureBox.Width)-sx, (int)(dotY*pictureBox.Height)-sy, sx*2, sy*2);
 					dotX += dx*spacing;
 					dotY += dy*spacing;
 				}
@@ -1213,7 +1220,8 @@ namespace MireTix
 						cx2 = pictureBox.Width/2 + (int)(Math.Cos(angle)*(circleRadius)*pictureBox.Width);
 						cy2 = pictureBox.Height/2 + (int)(Math.Sin(angle)*(circleRadius)*pictureBox.Height);
 
-						gr.FillEllipse(new SolidBrush(Color.FromArgb(circleColor|0x3f000000)), cx2-sx, cy2-sy, sx*2, sy*2);
+						using (SolidBrush previewBrush = new SolidBrush(Color.FromArgb(circleColor|0x3f000000)))
+							gr.FillEllipse(previewBrush, cx2-sx, cy2-sy, sx*2, sy*2);
 						angle += angleStep;
 					}
 				}
@@ -1242,13 +1250,15 @@ namespace MireTix
 					sideSpacing += sideRemainder / lcount;
 					for (k=0; k<lcount; k++)
 					{
-						gr.FillEllipse(new SolidBrush(Color.FromArgb(polygonColor|0x3f000000)), (int)(fromX*pictureBox.Width)-dpx, (int)(fromY*pictureBox.Height)-dpy, dpx*2, dpy*2);
+						using (SolidBrush previewBrush = new SolidBrush(Color.FromArgb(polygonColor|0x3f000000)))
+							gr.FillEllipse(previewBrush, (int)(fromX*pictureBox.Width)-dpx, (int)(fromY*pictureBox.Height)-dpy, dpx*2, dpy*2);
 						fromX += stepX*sideSpacing;
 						fromY += stepY*sideSpacing;
 					}
 				}
 
-				gr.FillEllipse(new SolidBrush(Color.FromArgb(polygonColor|0x3f000000)), polygonX[polygonCount-1]-dpx, polygonY[polygonCount-1]-dpy, dpx*2, dpy*2);
+				using (SolidBrush previewBrush = new SolidBrush(Color.FromArgb(polygonColor|0x3f000000)))
+					gr.FillEllipse(previewBrush, polygonX[polygonCount-1]-dpx, polygonY[polygonCount-1]-dpy, dpx*2, dpy*2);
 			}
 
 			Graphics g2 = pictureBox.CreateGraphics();
@@ -1644,10 +1654,11 @@ namespace MireTix
 		{
 			Bitmap bmp = RefreshPattern();
 			SaveFileDialog dlg = new SaveFileDialog();
-			dlg.Filter = "BMP files (*.bmp)|*.bmp|JPG files (*.jpg)|*.jpg|PCX files (*.pcx)|*.pcx|TGA files (*.tga)|*.tga|GIF files (*.gif)|*.gif";
+			ImageFormat[] formats = { ImageFormat.Bmp, ImageFormat.Jpeg, ImageFormat.Gif };
+			dlg.Filter = "BMP files (*.bmp)|*.bmp|JPG files (*.jpg)|*.jpg|GIF files (*.gif)|*.gif";
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
-				bmp.Save(dlg.FileName);
+				bmp.Save(dlg.FileName, formats[dlg.FilterIndex - 1]);
 			}
 		}
 		private void rubber_ultraButton_Click(object sender, System.EventArgs e)
@@ -1661,6 +1672,8 @@ namespace MireTix
 
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
+				if (backBitmap != null)
+					backBitmap.Dispose();
 				backBitmap = (Bitmap)Bitmap.FromFile(dlg.FileName, true);
 				displayImage_checkBox.Checked = true;
 				needRepaint = true;
@@ -1763,6 +1776,8 @@ namespace MireTix
 			pictureBox.Top = (ky-sy)/2;
 			pictureBox.Size = new Size(sx, sx);
 
+			if (buffer != null)
+				buffer.Dispose();
 			buffer = null; // force recreation
 			needRepaint = true;
 		}
@@ -2129,45 +2144,50 @@ namespace MireTix
 				int ph = ZENTARELSupport.General.ToInt32(dialog.patternHeight_ultraTextEditor.Text);		// (in Meters)
 				int shootingHeight = ZENTARELSupport.General.ToInt32(dialog.shootingHeight_ultraTextEditor.Text);		// (in Meters)
 
-				System.IO.FileStream fs = new System.IO.FileStream(fn, System.IO.FileMode.Create);
-				fs.Write(SCXTemplate.content, 0, SCXTemplate.content.Length);
-				fs.Close();
+				using (System.IO.FileStream fs = new System.IO.FileStream(fn, System.IO.FileMode.Create))
+					fs.Write(SCXTemplate.content, 0, SCXTemplate.content.Length);
 
 				OleDbConnection cn = new OleDbConnection();
 				cn.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;" + "Data Source=" + fn;
 				cn.Open();
 
 				OleDbCommand command = cn.CreateCommand();
-				for (int i=0; i<currentPattern.GetDotCount(); i++)
+				try
 				{
-					ZENTARELSupport.PatternDot dot = currentPattern.GetDot(i);
-					float dx = (float)((dot.x-0.5)*pw);
-					float dy = (float)((dot.y-0.5)*ph);
-					float d = (float)(Math.Sqrt(dx*dx + dy*dy));
-					int pan = (int)(Math.Atan2(dy,dx)*180.0/(float)Math.PI);
-					int tilt = (int)(Math.Atan2(Math.Sqrt(shootingHeight*shootingHeight-d*d), d)*180.0/(float)Math.PI);		// from 0 to 90
-					while (pan < 0)	pan += 360;
-					while (pan > 359)	pan -= 360;
-					while (tilt < 0)	tilt += 360;
-					while (tilt > 359)	tilt += 360;
+					for (int i=0; i<currentPattern.GetDotCount(); i++)
+					{
+						ZENTARELSupport.PatternDot dot = currentPattern.GetDot(i);
+						float dx = (float)((dot.x-0.5)*pw);
+						float dy = (float)((dot.y-0.5)*ph);
+						float d = (float)(Math.Sqrt(dx*dx + dy*dy));
+						int pan = (int)(Math.Atan2(dy,dx)*180.0/(float)Math.PI);
+						int tilt = (int)(Math.Atan2(Math.Sqrt(shootingHeight*shootingHeight-d*d), d)*180.0/(float)Math.PI);		// from 0 to 90
+						while (pan < 0)	pan += 360;
+						while (pan > 359)	pan -= 360;
+						while (tilt < 0)	tilt += 360;
+						while (tilt > 359)	tilt += 360;
 
-					command.CommandText = "INSERT INTO EVENTS" +
-						"(PAN,TILT,HH,MM,SS,FF,PFT,POS,QTY,CAL,DUR,VISUALREFERENCE) VALUES(?,?,?,?,?,?,?,?,1,?,?,?)";
-					command.Parameters.Clear();
-					command.Parameters.AddWithValue("@pan", pan.ToString());
-					command.Parameters.AddWithValue("@tilt", tilt.ToString());
-					command.Parameters.AddWithValue("@hh", dialog.hh_ultraTextEditor.Text);
-					command.Parameters.AddWithValue("@mm", dialog.mm_ultraTextEditor.Text);
-					command.Parameters.AddWithValue("@ss", dialog.ss_ultraTextEditor.Text);
-					command.Parameters.AddWithValue("@ff", dialog.ff_ultraTextEditor.Text);
-					command.Parameters.AddWithValue("@pft", dialog.pft_ultraTextEditor.Text);
-					command.Parameters.AddWithValue("@pos", dialog.pos_ultraTextEditor.Text);
-					command.Parameters.AddWithValue("@cal", dialog.shootingHeight_ultraTextEditor.Text);
-					command.Parameters.AddWithValue("@dur", dialog.duration_ultraTextEditor.Text);
-					command.Parameters.AddWithValue("@visualReference", dialog.visualReference_ultraTextEditor.Text);
-					command.ExecuteNonQuery();
+						command.CommandText = "INSERT INTO EVENTS" +
+							"(PAN,TILT,HH,MM,SS,FF,PFT,POS,QTY,CAL,DUR,VISUALREFERENCE) VALUES(?,?,?,?,?,?,?,?,1,?,?,?)";
+						command.Parameters.Clear();
+						command.Parameters.AddWithValue("@pan", pan.ToString());
+						command.Parameters.AddWithValue("@tilt", tilt.ToString());
+						command.Parameters.AddWithValue("@hh", dialog.hh_ultraTextEditor.Text);
+						command.Parameters.AddWithValue("@mm", dialog.mm_ultraTextEditor.Text);
+						command.Parameters.AddWithValue("@ss", dialog.ss_ultraTextEditor.Text);
+						command.Parameters.AddWithValue("@ff", dialog.ff_ultraTextEditor.Text);
+						command.Parameters.AddWithValue("@pft", dialog.pft_ultraTextEditor.Text);
+						command.Parameters.AddWithValue("@pos", dialog.pos_ultraTextEditor.Text);
+						command.Parameters.AddWithValue("@cal", dialog.shootingHeight_ultraTextEditor.Text);
+						command.Parameters.AddWithValue("@dur", dialog.duration_ultraTextEditor.Text);
+						command.Parameters.AddWithValue("@visualReference", dialog.visualReference_ultraTextEditor.Text);
+						command.ExecuteNonQuery();
+					}
 				}
-				cn.Close();
+				finally
+				{
+					cn.Close();
+				}
 			}
 		}
 		#endregion

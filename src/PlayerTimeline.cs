@@ -106,6 +106,8 @@ namespace MireTix
 
 		private void PlayerTimeline_Resize(object sender, System.EventArgs e)
 		{
+			if (backBuffer != null)
+				backBuffer.Dispose();
 			backBuffer = null;
 		}
 
@@ -141,12 +143,13 @@ namespace MireTix
 
 				g.Clear(panel1.BackColor);
 
-				g.FillRectangle(new SolidBrush(Color.White), 10, 10, panel1.Width - 20, panel1.Height - 20);
-				g.FillRectangle(new SolidBrush(Color.DarkGray), 11, 11, panel1.Width - 21, panel1.Height - 21);
+				g.FillRectangle(Brushes.White, 10, 10, panel1.Width - 20, panel1.Height - 20);
+				g.FillRectangle(Brushes.DarkGray, 11, 11, panel1.Width - 21, panel1.Height - 21);
 
 				int pos = (int)((long)currentTime * (panel1.Width - 20) / maxTime);
 
-				g.DrawImage(imageList1.Images[0], 2 + pos, 2);
+				using (Image marker = imageList1.Images[0])
+					g.DrawImage(marker, 2 + pos, 2);
 				g.Dispose();
 
 				g = panel1.CreateGraphics();

@@ -167,7 +167,7 @@ namespace MireTix
                 Graphics gr1 = Graphics.FromImage(bmp);
 
                 //fill with white color all
-                gr1.FillRectangle(new SolidBrush(Color.White), 0, 0, this.Width - 16, 
+                gr1.FillRectangle(Brushes.White, 0, 0, this.Width - 16, 
                     this.Height);
 
                 int currY = 0;
@@ -178,7 +178,7 @@ namespace MireTix
                         bmpTmp = bitmapArray.GetBitmap(i).Bitmap;
                         gr1.DrawImage(bmpTmp, 0, currY, 32, 32);
                         gr1.DrawString(bitmapArray.GetBitmap(i).Description, this.Font,
-                            new SolidBrush(Color.Black), 32 + 8, currY + 16 - this.Font.Height / 2);
+                            Brushes.Black, 32 + 8, currY + 16 - this.Font.Height / 2);
 
                         //draw selection
                         if ((mouseX != -1) && (mouseY != -1))
@@ -186,20 +186,22 @@ namespace MireTix
                             if ((mouseX >= 0) && (mouseX < this.Width) &&
                                 (mouseY >= currY) && (mouseY < currY + 32))
                             {
-                                gr1.DrawRectangle(new Pen(Color.FromArgb(255, 0, 0, 255)), 0,
+                                gr1.DrawRectangle(Pens.Blue, 0,
                                     currY, this.Width - 1 - 16, 31);
-                                gr1.FillRectangle(new SolidBrush(Color.FromArgb(128, 0, 255, 255)), 1,
-                                    currY + 1, this.Width - 3 - 16, 30);
+                                using (SolidBrush hover = new SolidBrush(Color.FromArgb(128, 0, 255, 255)))
+                                    gr1.FillRectangle(hover, 1,
+                                        currY + 1, this.Width - 3 - 16, 30);
                             }
                         }
                         else
                         {
                             if (selectedBitmap == bmpTmp)
                             {
-                                gr1.DrawRectangle(new Pen(Color.FromArgb(255, 0, 0, 255)), 0,
+                                gr1.DrawRectangle(Pens.Blue, 0,
                                     currY, this.Width - 1 - 16, 31);
-                                gr1.FillRectangle(new SolidBrush(Color.FromArgb(128, 0, 255, 255)), 1,
-                                    currY + 1, this.Width - 3 - 16, 30);
+                                using (SolidBrush hover = new SolidBrush(Color.FromArgb(128, 0, 255, 255)))
+                                    gr1.FillRectangle(hover, 1,
+                                        currY + 1, this.Width - 3 - 16, 30);
                             }
                         }
                         currY = currY + 32;

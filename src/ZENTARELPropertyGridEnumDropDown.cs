@@ -101,7 +101,7 @@ namespace MireTix
                 gr1 = Graphics.FromImage(bmp);
 
                 //fill with white color all
-                gr1.FillRectangle(new SolidBrush(Color.White), 0, 0, m, this.Height);
+                gr1.FillRectangle(Brushes.White, 0, 0, m, this.Height);
 
                 enumCount = itemEnum.EnumCount;
                 int currY = 0;
@@ -109,8 +109,8 @@ namespace MireTix
                     if ((i >= vScrollBar1.Value) && (i <= vScrollBar1.Value + maxOnScreen - 1))
                     {
                         gr1.DrawString(((ZENTARELPropertyGridItemCaption)
-                            (itemEnum.Enums[i])).Caption, this.Font, new
-                            SolidBrush(Color.Black), 2, currY);
+                            (itemEnum.Enums[i])).Caption, this.Font,
+                            Brushes.Black, 2, currY);
 
                         //draw selection
                         if ((mouseX != -1) && (mouseY != -1))
@@ -118,10 +118,11 @@ namespace MireTix
                             if ((mouseX >= 0) && (mouseX < this.Width) &&
                                 (mouseY >= currY) && (mouseY < currY + (this.Font.Height - 1)))
                             {
-                                gr1.DrawRectangle(new Pen(Color.FromArgb(255, 0, 0, 255)), 0,
+                                gr1.DrawRectangle(Pens.Blue, 0,
                                     currY, m - 1, this.Font.Height);
-                                gr1.FillRectangle(new SolidBrush(Color.FromArgb(128, 0, 255, 255)), 1,
-                                    currY + 1, m - 2, this.Font.Height - 1);
+                                using (SolidBrush hover = new SolidBrush(Color.FromArgb(128, 0, 255, 255)))
+                                    gr1.FillRectangle(hover, 1,
+                                        currY + 1, m - 2, this.Font.Height - 1);
                             }
                             else
                             {
@@ -130,6 +131,7 @@ namespace MireTix
                                     Pen mypen = new Pen(Color.Gray);
                                     mypen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                                     gr1.DrawRectangle(mypen, 0, currY, m - 1, this.Font.Height);
+                                    mypen.Dispose();
                                 }
                             }
                         }
@@ -141,6 +143,7 @@ namespace MireTix
                                 Pen mypen = new Pen(Color.Gray);
                                 mypen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                                 gr1.DrawRectangle(mypen, 0, currY, m - 1, this.Font.Height);
+                                mypen.Dispose();
                             }
                         }
                         currY = currY + Font.Height;

@@ -493,11 +493,16 @@ namespace MireTix
 		public void Clear()
 		{
 			enumList.Clear();
+			selectedIndex = -1;
 		}
 
 		public void Delete(int position)
 		{
 			enumList.RemoveAt(position);
+			if (position == selectedIndex)
+				selectedIndex = -1;
+			else if (position < selectedIndex)
+				selectedIndex--;
 		}
 
 		public int EnumCount

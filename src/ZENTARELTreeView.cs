@@ -146,9 +146,11 @@ namespace MireTix
                 if (node.Childs.Count > 0)
                 {
                     if (node.IsExpanded)
-                        gr.DrawImage(imageList1.Images[0], x, y);
+                        using (Image expanded = imageList1.Images[0])
+                            gr.DrawImage(expanded, x, y);
                     else
-                        gr.DrawImage(imageList1.Images[1], x, y);
+                        using (Image collapsed = imageList1.Images[1])
+                            gr.DrawImage(collapsed, x, y);
 
                     gr.DrawString(node.Text, Font, Brushes.Black, x + 18, y);
                 }
@@ -169,6 +171,7 @@ namespace MireTix
                     y += drawTreeNode(gr, x + 26, y + 18, node.Childs[i]);
                     ret = y - cy + 18;
                 }
+                myPen.Dispose();
             }
 
             return ret;
@@ -198,6 +201,8 @@ namespace MireTix
 
                 gr.FillRectangle(brush1, mouseClickX, mouseClickY, 200, 17);
                 gr.DrawString(nodeSelected.Text, Font, brush2, mouseClickX, mouseClickY);
+                brush1.Dispose();
+                brush2.Dispose();
             }
 
             gr.Dispose();
@@ -225,6 +230,10 @@ namespace MireTix
         private void ZENTARELTreeView_SizeChanged(object sender, EventArgs e)
         {
             //draw the component everytime it is resized
+            if (ClientSize.Width == 0 || ClientSize.Height == 0)
+                return;
+            if (backBuffer != null)
+                backBuffer.Dispose();
             backBuffer = new Bitmap(ClientSize.Width, ClientSize.Height, PixelFormat.Format32bppRgb);
             drawTreeView();
         }

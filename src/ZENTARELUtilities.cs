@@ -56,6 +56,7 @@ namespace MireTix
             catch (Exception e)
             {
                 MessageBox.Show(String.Format("An unexpected exception was caught reading in the .xls file! {0}", e.ToString()));
+                myConnection.Close();
                 return "";
             }
 
@@ -64,7 +65,17 @@ namespace MireTix
             String filename = Path.GetFileNameWithoutExtension(path);
             file = p + "\\" + filename + ".csv";
 
-            StreamWriter sw = new StreamWriter(file);
+            StreamWriter sw;
+            try
+            {
+                sw = new StreamWriter(file);
+            }
+            catch
+            {
+                dr.Close();
+                myConnection.Close();
+                throw;
+            }
 
             try
             {

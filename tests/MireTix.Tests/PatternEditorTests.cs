@@ -238,6 +238,7 @@ namespace MireTix.Tests
             Press("saveBitmap");
             using (Bitmap written = new Bitmap(saved))
                 Assert.Equal(Color.Red.ToArgb(), written.GetPixel(W / 18, W / 18).ToArgb());
+            Assert.Equal("BM", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(saved), 0, 2));
         }
 
         [Fact]

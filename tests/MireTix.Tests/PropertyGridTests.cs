@@ -182,9 +182,13 @@ namespace MireTix.Tests
             e.SetSelectedIndexByString("Y");
             Assert.Equal("y", e.GetSelectedEnum());
             e.Delete(0);
-            Assert.Equal("z", e.GetSelectedEnum());
+            Assert.Equal("y", e.GetSelectedEnum());     // the selection stays on its entry
+            e.Delete(0);
+            Assert.Equal("", e.GetSelectedEnum());      // and goes with it
+            e.SetSelectedIndexByString("z");
             e.Clear();
             Assert.Equal(0, e.EnumCount);
+            Assert.Equal("", e.GetSelectedEnum());
 
             ZENTARELPropertyGridItemBitmapArray b = (ZENTARELPropertyGridItemBitmapArray)category.GetItem("BitmapArray");
             Bitmap red = new Bitmap(2, 2), blue = new Bitmap(2, 2);

@@ -66,6 +66,11 @@ namespace MireTix.Tests
 
                 Mouse(tree, "MouseDown", 5, 2);
                 Assert.False(root.IsExpanded);
+
+                // shrunk to nothing, as in a minimized window, it keeps going and draws when grown again
+                form.ClientSize = Size.Empty;
+                form.ClientSize = new Size(300, 200);
+                Assert.Equal(Color.White.ToArgb(), Get<Bitmap>(tree, "backBuffer").GetPixel(150, 150).ToArgb());
             }
         }
 
